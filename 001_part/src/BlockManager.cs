@@ -1,0 +1,554 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+
+[System.Serializable]
+public class BlockManager : MonoBehaviour
+{
+	public TextDisplay starText;
+	public GameScoreBoard scoreBoard;
+	public ScoreData scoreData;
+	private HashArray blocks;
+	private HashArray monsters;
+	private HashArray homeWork;
+	private int killedMonsters;
+	private int killedHomeWork;
+	private int targetMonsters;
+	public Vector3 gunLocation;
+	public int totalHomework;
+	public bool levelSelected;
+	public bool levelComplete;
+	private int starTotal;
+	public GameObject hitSounds;
+	public GameObject voiceSounds;
+	public GameObject chirpSounds;
+	private bool checkForWin;
+	private float checkForWinTime;
+	private int currentZone;
+	private int startTotalStars;
+	private Camera viewCamera;
+	private int levelSetStars;
+	public GameObject homeWorkStar;
+	public GameObject loseTextDisplay;
+
+	public BlockManager()
+	{
+		blocks = new HashArray();
+		monsters = new HashArray();
+		homeWork = new HashArray();
+		gunLocation = new Vector3((float)0, (float)0, (float)0);
+		starTotal = 3;
+		currentZone = 1;
+	}
+
+	public virtual void Awake()
+	{
+		if (starText == null)
+		{
+			var starTextDisplay = GameObject.Find("_topStarDisplay");
+			if (starTextDisplay == null)
+			{
+				GameObject displayObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("_topStarDisplay"));
+				displayObject.name = "_topStarDisplay";
+				starTextDisplay = displayObject;
+			}
+			starText = (TextDisplay)starTextDisplay.GetComponent(typeof(TextDisplay));
+		}
+		NotificationCenter.DefaultCenter().AddObserver(base.gameObject, "OnStartGameReady");
+	}
+
+	public virtual void OnStartGameReady()
+	{
+		loseTextDisplay = GameObject.Find("LoseTextDisplay");
+		if (loseTextDisplay == null)
+		{
+			loseTextDisplay = new GameObject("LoseTextDisplay");
+		}
+		GameObject cameraObject = GameObject.Find("_MainCamera");
+		viewCamera = (Camera)cameraObject.GetComponent(typeof(Camera));
+		GameObject scoreBoardObj;
+		if (scoreBoard == null)
+		{
+			scoreBoardObj = GameObject.Find("level_book_PRE");
+			if (scoreBoardObj != null)
+			{
+				scoreBoard = (GameScoreBoard)scoreBoardObj.GetComponent("GameScoreBoard");
+			}
+			else
+			{
+				Debug.Log("WARNING : GameScoreBoard not found");
+			}
+		}
+		GameObject settingsObject = GameObject.Find("_Settings");
+		LevelSettings levelSettings = settingsObject.GetComponent(typeof(LevelSettings)) as LevelSettings;
+		string worldName = RuntimeServices.op_Addition(RuntimeServices.op_Addition("World", levelSettings.levelWorld), "_level");
+		this.currentZone = levelSettings.levelWorld;
+		string worldKey = worldName;
+		if (RuntimeServices.EqualityOperator(worldKey, "World1_level"))
+		{
+			this.starTotal = 3;
+		}
+		else
+		{
+			if (RuntimeServices.EqualityOperator(worldKey, "World2_level"))
+			{
+				this.starTotal = 3;
+			}
+			else
+			{
+				this.starTotal = 3;
+			}
+		}
+		this.startTotalStars = this.scoreData.getTotalStars();
+	}
+
+	public virtual void showFullStars()
+	{
+		if (this.starText != null && ! RuntimeServices.EqualityOperator(Application.loadedLevelName, "navigation_MAC"))
+		{
+			string homeWorkString = this.getHomeWorkString();
+			if (!RuntimeServices.EqualityOperator(homeWorkString, string.Empty))
+			{
+				this.starText.DrawText(homeWorkString);
+			}
+		}
+	}
+
+	public virtual void showStars()
+	{
+		int collectedStars = 0;
+		if (this.starText != null)
+		{
+			GameObject settingsObject = GameObject.Find("_Settings");
+			LevelSettings levelSettings = settingsObject.GetComponent(typeof(LevelSettings)) as LevelSettings;
+			String theWorldName = RuntimeServices.op_Addition(RuntimeServices.op_Addition("World", levelSettings.levelWorld), "_level");
+			SceneType sceneType = levelSettings.sceneType;
+			if (sceneType == SceneType.COMPLETION)
+			{
+				this.starText.DrawText(string.Empty);
+			}
+			else
+			{
+				if (sceneType == SceneType.SELECT)
+				{
+					this.levelSetStars = 60;
+					GamePlayType gamePlayType = AchievementHandler.gamePlayType;
+					if (gamePlayType == GamePlayType.IOS)
+					{
+						this.levelSetStars = 60;
+					}
+					else
+					{
+						if (gamePlayType == GamePlayType.IOS_LITE)
+						{
+							this.levelSetStars = 48;
+						}
+					}
+					for (int i = 1; i <= 20; i = checked(i + 1))
+					{
+						int levelStars = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(theWorldName, i), "_stars"), 0);
+						collectedStars = checked(collectedStars + levelStars);
+					}
+					this.starText.DrawText(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(collectedStars, "/"), this.levelSetStars), " >"));
+				}
+				else
+				{
+					this.starText.DrawText(string.Empty);
+				}
+			}
+		}
+	}
+
+	public virtual void collectBlock(BlockBase block)
+	{
+		this.blocks.Add(block);
+		BLOCK blockType = block.blockType;
+		if (blockType == BLOCK.MONSTER)
+		{
+			this.targetMonsters = checked(this.targetMonsters + 1);
+			this.monsters.Add(block);
+		}
+		else
+		{
+			if (blockType == BLOCK.HOMEWORK)
+			{
+				this.totalHomework = checked(this.totalHomework + 1);
+				this.homeWork.Add(block);
+			}
+			else
+			{
+				if (blockType == BLOCK.BLOCK)
+				{
+					return;
+				}
+			}
+		}
+	}
+
+	public virtual void monsterDied()
+	{
+		this.killedMonsters = checked(this.killedMonsters + 1);
+		int currentStars = 0;
+		if (this.killedMonsters >= this.targetMonsters)
+		{
+			string gamePlayDefinition = PlayerPrefs.GetString("gamePlayDefinition", "levelDefinition");
+			currentStars = PlayerPrefs.GetInt(RuntimeServices.op_Addition(gamePlayDefinition, "_stars"), 0);
+			int earnedStars = (this.starTotal - this.killedHomeWork >= 0) ? checked(this.starTotal - this.killedHomeWork) : 0;
+			if (earnedStars > currentStars)
+			{
+				PlayerPrefs.SetInt(RuntimeServices.op_Addition(gamePlayDefinition, "_stars"), earnedStars);
+			}
+			if (earnedStars > 0 && !this.levelComplete && !this.checkForWin)
+			{
+				this.checkForWin = true;
+				this.checkForWinTime = Time.time;
+			}
+		}
+		print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("monsters killed ", this.killedMonsters), " targ "), this.targetMonsters), " currentStars "), currentStars));
+	}
+
+	public virtual void homeWorkDied(Vector3 pos)
+	{
+		this.killedHomeWork = checked(this.killedHomeWork + 1);
+		GameObject starObject = (GameObject)UnityEngine.Object.Instantiate(this.homeWorkStar, new Vector3((float)0, (float)0, (float)0), Quaternion.AngleAxis((float)90, new Vector3((float)1, (float)0, (float)0)));
+		BadStarDisplay badStarDisplay = starObject.GetComponent(typeof(BadStarDisplay)) as BadStarDisplay;
+		Vector3 viewPoint = this.viewCamera.WorldToViewportPoint(pos);
+		print(RuntimeServices.op_Addition("view space ", viewPoint));
+		if (badStarDisplay != null)
+		{
+             int starCount = this.killedHomeWork;
+                switch(starCount){
+             case 3:
+                badStarDisplay.targetLoc = new Vector3(-4.8f, 45f, 134f); break;
+                case 2:
+                badStarDisplay.targetLoc = new Vector3(-0.26f, 45f, 134f); break;
+                case 1:
+                badStarDisplay.targetLoc = new Vector3(4.17f, 45f, 134f); break;
+                }
+			badStarDisplay.initialize(new Vector3((viewPoint.x - 0.5f) * 70f, (viewPoint.y - 0.5f) * 70f, (float)134));
+		}
+		if (this.loseTextDisplay != null)
+		{
+			Component[] componentsInChildren = this.loseTextDisplay.GetComponentsInChildren(typeof(TextDisplay), true);
+			int i = 0;
+			Component[] displays = componentsInChildren;
+            int count;
+			for (count = displays.Length; i < count;i = checked(i + 1))
+			{
+				TextDisplay textDisplay = displays[i] as TextDisplay;
+				if (RuntimeServices.EqualityOperator(textDisplay.gameObject.name, "starloss"))
+				{
+					textDisplay.DrawText(RuntimeServices.op_Addition(RuntimeServices.op_Addition("=", this.killedHomeWork), "<"));
+				}
+			}
+			CancelInvoke("wipeLoseTextDisplay");
+			int startY = 14;
+            Vector3 position = this.loseTextDisplay.transform.position;
+            position.y = startY;
+            this.loseTextDisplay.transform.position = position;
+            GameObject target = this.loseTextDisplay;
+                Hashtable hashtable = new System.Collections.Hashtable();
+            hashtable.Add("time", 0.8f);
+            hashtable.Add("y", 8);
+            hashtable.Add("easeType", "bounce");
+            iTween.MoveTo(target, hashtable);
+			this.Invoke("wipeLoseTextDisplay", (float)2);
+		}
+		this.Invoke("hwDisplay", 2f);
+		print(RuntimeServices.op_Addition("home work killed ", this.killedHomeWork));
+	}
+
+	public virtual void wipeLoseTextDisplay()
+	{
+		GameObject target = this.loseTextDisplay;
+            Hashtable hashtable2 = new System.Collections.Hashtable();
+            hashtable2.Add("time", 0.8f);
+            hashtable2.Add("y", 14);
+            hashtable2.Add("easeType", "easeInBack");
+            iTween.MoveTo(target, hashtable2);
+    }
+
+	public virtual void hwDisplay()
+	{
+		string homeWorkString = this.getHomeWorkString();
+		this.starText.DrawText(homeWorkString);
+		if (this.killedHomeWork >= this.totalHomework && !this.levelComplete)
+		{
+			this.endGameLose();
+		}
+	}
+
+	public virtual void winLevel()
+	{
+		if (this.scoreBoard != null)
+		{
+			string homeWorkString = this.getHomeWorkString();
+			this.submitShots();
+			this.scoreBoard.setScoreString(homeWorkString);
+			this.scoreBoard.endLevelSuccess();
+			int totalStars = this.scoreData.getTotalStars();
+			if (totalStars >= 12)
+			{
+				PlayerPrefs.SetString("hasOver12", "yes");
+			}
+			this.scoreBoard.setTotalDisplay(RuntimeServices.op_Addition("total > ", totalStars));
+			if (totalStars >= 6)
+			{
+				AchievementHandler.ReportAchievement(GCACHIEVEMENTS.TRAINING);
+			}
+			GamePlayType gamePlayType = AchievementHandler.gamePlayType;
+			if (gamePlayType == GamePlayType.IOS)
+			{
+				int lockLimit = this.scoreData.getLockLimit(2);
+				if (totalStars >= lockLimit)
+				{
+					AchievementHandler.ReportAchievement(GCACHIEVEMENTS.UNLOCK_ZONE_2, 100f);
+				}
+				else
+				{
+					AchievementHandler.ReportAchievement(GCACHIEVEMENTS.UNLOCK_ZONE_2, 100f * (totalStars * 1f) / (lockLimit * 1f));
+				}
+				int lockLimit2 = this.scoreData.getLockLimit(3);
+				if (totalStars >= lockLimit2)
+				{
+                    AchievementHandler.ReportAchievement(GCACHIEVEMENTS.UNLOCK_ZONE_3);
+				}
+				else
+				{
+					AchievementHandler.ReportAchievement(GCACHIEVEMENTS.UNLOCK_ZONE_3, 100f * (totalStars * 1f) / (lockLimit2 * 1f));
+				}
+			}
+			float zoneCompletionStatus = this.scoreData.getZoneCompletionStatus(this.currentZone);
+			int zone = this.currentZone;
+			if (zone == 1)
+			{
+				AchievementHandler.ReportAchievement(GCACHIEVEMENTS.COMPLETE_ZONE_1, zoneCompletionStatus);
+			}
+			else
+			{
+				if (zone == 2)
+				{
+					AchievementHandler.ReportAchievement(GCACHIEVEMENTS.COMPLETE_ZONE_2, zoneCompletionStatus);
+				}
+				else
+				{
+					if (zone == 3)
+					{
+						AchievementHandler.ReportAchievement(GCACHIEVEMENTS.COMPLETE_ZONE_3, zoneCompletionStatus);
+					}
+					else
+					{
+						if (zone == 10)
+						{
+							AchievementHandler.ReportAchievement(GCACHIEVEMENTS.COMPLETE_ZONE_1, zoneCompletionStatus);
+						}
+					}
+				}
+			}
+			zoneCompletionStatus = this.scoreData.getZoneCompletionStatusStars(this.currentZone);
+			zone = this.currentZone;
+			if (zone == 1)
+			{
+				AchievementHandler.ReportAchievement(GCACHIEVEMENTS.COMPLETE_ZONE_1_FULL, zoneCompletionStatus);
+			}
+			else
+			{
+				if (zone == 2)
+				{
+					AchievementHandler.ReportAchievement(GCACHIEVEMENTS.COMPLETE_ZONE_2_FULL, zoneCompletionStatus);
+				}
+				else
+				{
+					if (zone == 3)
+					{
+						AchievementHandler.ReportAchievement(GCACHIEVEMENTS.COMPLETE_ZONE_3_FULL, zoneCompletionStatus);
+					}
+					else
+					{
+						if (zone == 10)
+						{
+							AchievementHandler.ReportAchievement(GCACHIEVEMENTS.COMPLETE_ZONE_1_FULL, zoneCompletionStatus);
+						}
+					}
+				}
+			}
+		}
+		this.levelComplete = true;
+	}
+
+	public virtual void submitShots()
+	{
+		PeaShooter peaShooter = null;
+		GameObject shooterObject = GameObject.Find("_LevelShooter");
+		if (shooterObject == null)
+		{
+			shooterObject = new GameObject("_LevelShooter");
+			peaShooter = (PeaShooter)shooterObject.AddComponent("PeaShooter");
+		}
+		else
+		{
+			peaShooter = (PeaShooter)shooterObject.GetComponent(typeof(PeaShooter));
+		}
+		int totalShots = peaShooter.getTotalShots();
+		string currentLevelDefinition = this.scoreData.getCurrentLevelDefinition();
+		int bestShots = PlayerPrefs.GetInt(RuntimeServices.op_Addition(currentLevelDefinition, "_shots"), 0);
+		bool noHomeWorkLost = false;
+		if (this.killedHomeWork == 0)
+		{
+			noHomeWorkLost = true;
+			if (bestShots <= 0 || bestShots > totalShots)
+			{
+				PlayerPrefs.SetInt(RuntimeServices.op_Addition(currentLevelDefinition, "_shots"), totalShots);
+				bestShots = totalShots;
+			}
+		}
+		this.scoreBoard.setShotsTaken(totalShots, bestShots, noHomeWorkLost);
+	}
+
+	public virtual void endGameLose()
+	{
+		string homeWorkString = this.getHomeWorkString();
+		if (this.scoreBoard != null)
+		{
+			this.submitShots();
+			this.scoreBoard.setScoreString(homeWorkString);
+			this.scoreBoard.endLevelFailure();
+			int totalStars = this.scoreData.getTotalStars();
+			this.scoreBoard.setTotalDisplay(RuntimeServices.op_Addition("total > ", totalStars));
+		}
+		this.levelComplete = true;
+	}
+
+	public virtual string getHomeWorkString()
+	{
+		string text = string.Empty;
+		for (int i = 1; i <= this.totalHomework; i = checked(i + 1))
+		{
+			if (i > this.killedHomeWork)
+			{
+				text = RuntimeServices.op_Addition(">", text);
+			}
+			else
+			{
+				text = RuntimeServices.op_Addition("<", text);
+			}
+		}
+		return text;
+	}
+
+	public virtual void createExplosion(float radius, Vector3 position)
+	{
+		print("blocks explosion");
+		int length = this.blocks.length;
+		for (int j = 0; j < length; j = checked(j + 1))
+		{
+			BlockBase blockBase = this.blocks.Get(j) as BlockBase;
+			print("block");
+			if (!blockBase.isDead())
+			{
+				print("make explsosion");
+				blockBase.newExplosion(radius, position);
+			}
+		}
+	}
+
+	public virtual void updateBlocks()
+	{
+		bool allSleeping = true;
+		int length = this.blocks.length;
+		int j = 0;
+		for (int i = 0; i < length; i = checked(i + 1))
+		{
+			BlockBase blockBase = this.blocks.Get(j) as BlockBase;
+			if (blockBase != null)
+			{
+				bool isDead = blockBase.isDead();
+				if (!blockBase.isSleeping())
+				{
+					allSleeping = false;
+				}
+				if (isDead)
+				{
+					this.blocks.RemoveAt(j);
+					blockBase.renderDead();
+				}
+				else
+				{
+					if (blockBase.useUpdateRoutine)
+					{
+						blockBase.updateBlock();
+					}
+					j = checked(j + 1);
+				}
+			}
+			else
+			{
+				this.blocks.RemoveAt(j);
+			}
+			if (this.checkForWin && Time.time - this.checkForWinTime > 0.8f)
+			{
+				if (!allSleeping && Time.time - this.checkForWinTime > 4f)
+				{
+					allSleeping = true;
+				}
+				if (this.checkForWin && allSleeping && !this.levelComplete)
+				{
+					this.winLevel();
+				}
+			}
+		}
+	}
+
+	public virtual void isolateMonsters()
+	{
+		int length = this.monsters.length;
+		GameObject[] array = new GameObject[length];
+		int i = 0;
+		for (int j = 0; j < this.monsters.length; j = checked(j + 1))
+		{
+			if (RuntimeServices.EqualityOperator(this.monsters.Get(i), null))
+			{
+				this.monsters.RemoveAt(i);
+			}
+			else
+			{
+				BlockBase blockBase = this.monsters.Get(j) as BlockBase;
+				print(RuntimeServices.InvokeBinaryOperator("op_Addition", "found block ", this.monsters.Get(j)));
+				if (!RuntimeServices.EqualityOperator(this.monsters.Get(j), null))
+				{
+					array[j] = blockBase.gameObject;
+				}
+				else
+				{
+					print("it was null");
+				}
+				i = checked(i + 1);
+			}
+		}
+		IsolationCamera.IsolateGroup(array);
+	}
+
+	public virtual void isolateHomeWork()
+	{
+		GameObject[] array = new GameObject[this.homeWork.length];
+		for (int i = 0; i < this.homeWork.length; i = checked(i + 1))
+		{
+			BlockBase blockBase = this.homeWork.Get(i) as BlockBase;
+			print(RuntimeServices.op_Addition("found hm block ", blockBase));
+			if (blockBase != null)
+			{
+				array[i] = blockBase.gameObject;
+			}
+			else
+			{
+				print("it was null");
+			}
+		}
+		IsolationCamera.IsolateGroup(array);
+	}
+    public virtual void Main()
+    {
+    }
+}

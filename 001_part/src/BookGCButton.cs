@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BookGCButton : MonoBehaviour
+{
+	public void Update()
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class BottomTrigger : MonoBehaviour
+{
+    public virtual void Update ()
+    {
+    
+    }
+}

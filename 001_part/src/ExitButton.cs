@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class ExitButton : RollOverButton
+{
+	bool isUsed;
+	
+	public override void doAction()
+	{
+		print("pow");
+		if(isUsed==false)
+		{
+			base.doAction();
+			Application.Quit();
+		}
+	}
+	
+	public override void resetButton()
+	{
+		isUsed = false;
+	}
+}

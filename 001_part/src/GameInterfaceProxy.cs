@@ -1,0 +1,37 @@
+using System;
+using Boo.Lang;
+using UnityEngine;
+
+[Serializable]
+	public class GameInterfaceProxy : MonoBehaviour
+	{
+		public string prefabName;
+
+		public GameInterfaceProxy()
+		{
+			prefabName = "gamecomponents/_GameInstructions_Asset";
+		}
+
+		public virtual void Start()
+		{
+			LoadObjects();
+		}
+
+		public virtual void LoadObjects()
+		{
+			string prefName = prefabName;
+			DisplayQuality quality = QualityController.DefaultController().getQuality();
+			if (quality == DisplayQuality.LOW)
+			{
+			}
+			prefName += "_MAC";
+			Debug.Log("start interface load");
+			GameObject obj = (GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)Resources.Load(prefName));
+			obj.transform.parent = transform;
+			NotificationCenter.DefaultCenter().PostNotification((UnityEngine.Object)gameObject, "OnResourceLoaded", "interface");
+		}
+
+		public virtual void Main()
+		{
+		}
+	}

@@ -1,0 +1,38 @@
+using System;
+using Boo.Lang;
+using UnityEngine;
+
+[Serializable]
+	public class GameSkyProxy : MonoBehaviour
+	{
+		public string prefabName;
+
+		public GameSkyProxy()
+		{
+			prefabName = "gamecomponents/_GameInstructions_Asset";
+		}
+
+		public virtual void Start()
+		{
+			LoadObjects();
+		}
+
+		public virtual void LoadObjects()
+		{
+			Debug.Log("start sky load");
+			string prefName = prefabName;
+			DisplayQuality quality = QualityController.DefaultController().getQuality();
+			if (quality == DisplayQuality.LOW)
+			{
+				prefName += "_low";
+			}
+			GameObject obj = (GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)Resources.Load(prefName));
+			obj.transform.parent = transform;
+			NotificationCenter.DefaultCenter().PostNotification((UnityEngine.Object)gameObject, "OnResourceLoaded", "sky");
+			Debug.Log("end sky load post");
+		}
+
+		public virtual void Main()
+		{
+		}
+	}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+[System.Serializable]
+public class GoSceneButton : RollOverButton
+{
+	public string destinationScene = "navigation_MAC";
+	
+	bool isUsed =false;
+	
+	public override void doAction ()
+	{
+		if(!isUsed)
+		{
+            base.doAction ();
+			isUsed = true;
+			GoScene();
+		}
+	}
+	
+    public override void GoScene ()
+	{
+		string destScene = destinationScene;
+		
+		GameObject sceneHopper = GameObject.Find("SceneHopper");
+		if(sceneHopper != null){
+			sceneHopper.SendMessage("QueueNextScene",destScene);
+		}else{
+			Application.LoadLevel(destinationScene);	
+		}
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+[System.Serializable]
+public class IsolationObject {
+    public GameObject target;
+    public int isolationLayer;
+    public int formerLayerMask;
+    public virtual void isolate(GameObject _target, int _isolationLayer) {
+        target = _target;
+        isolationLayer = _isolationLayer;
+        formerLayerMask = target.layer;
+        Component[] rs = target.GetComponentsInChildren(typeof(Renderer), true);
+        foreach (Renderer r in rs) {
+            GameObject ago = r.gameObject;
+            ago.layer = isolationLayer;
+        }
+    }
+    public virtual void resetlayer() {
+        if (target != null) {
+            Component[] rs = target.GetComponentsInChildren(typeof(Renderer), true);
+            foreach (Renderer r in rs) {
+                GameObject ago = r.gameObject;
+                ago.layer = formerLayerMask;
+            }
+        }
+    }
+    public virtual void destroy() { target = null; }
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+//keeps the music position when the application is paused and resumed
+public class MaintainHWMusic : MonoBehaviour
+{
+	public AudioSource myMusic;
+	float currentMusicTime;
+	
+	public virtual void OnApplicationPause(bool tempBool)
+	{
+		if(tempBool)
+		{		
+			if(myMusic.clip != null) currentMusicTime = myMusic.time;
+		}else{
+			if(myMusic.clip != null)
+			{
+				myMusic.Play ();
+				myMusic.time = currentMusicTime;
+			}
+		}
+	}
+}

@@ -1,0 +1,97 @@
+using System;
+using UnityEngine;
+using Boo.Lang.Runtime;
+
+[System.Serializable]
+public class NavigationBlock : MonoBehaviour
+{
+	public int targetDestination;
+	public bool activated;
+	private bool isNav;
+	private bool forceOff;
+
+	public NavigationBlock()
+	{
+		targetDestination = 1;
+	}
+
+	public virtual void hitByBall(ContactPoint contact)
+	{
+		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("whack ", this.isNav), " "), this.forceOff), " "), this.activated));
+		if (this.isNav && !this.forceOff && !this.activated)
+		{
+			this.activated = true;
+			this.Invoke("hitObject", 0.3f);
+			this.Invoke("doDestination", 0.6f);
+		}
+	}
+
+	public virtual void hitObject()
+	{
+	}
+
+	public virtual void doDestination()
+	{
+		string val =  "World" +targetDestination +  "_level";
+		string val2 = "levelSelect00" +this.targetDestination;
+		PlayerPrefs.SetString("currentGameWorld", val);
+		GameObject sceneHopper = GameObject.Find("SceneHopper");
+		if (sceneHopper != null)
+		{
+			sceneHopper.SendMessage("QueueNextScene", val2);
+		}
+		else
+		{
+			Application.LoadLevel(val2);
+		}
+	}
+
+	public virtual void allow()
+	{
+		if (this.isNav)
+		{
+			this.forceOff = false;
+            if (base.gameObject.GetComponent(typeof(BombBlock)) != null)
+			{
+				BombBlock bombBlock = base.gameObject.GetComponent(typeof(BombBlock)) as BombBlock;
+				bombBlock.allowBomb();
+			}
+			this.rigidbody.isKinematic = false;
+		}
+	}
+
+	public virtual void disAllow()
+	{
+		if (this.isNav)
+		{
+			this.forceOff = true;
+            if (base.gameObject.GetComponent(typeof(BombBlock)) != null)
+            {
+				BombBlock bombBlock = base.gameObject.GetComponent(typeof(BombBlock)) as BombBlock;
+				bombBlock.disableBomb();
+			}
+			this.rigidbody.isKinematic = true;
+		}
+	}
+
+	public virtual void unLockNav()
+	{
+		Debug.Log(RuntimeServices.op_Addition("unlock ", this.targetDestination));
+		this.isNav = true;
+		this.rigidbody.isKinematic = false;
+	}
+
+	public virtual void lockNav()
+	{
+        if (base.gameObject.GetComponent(typeof(BombBlock)) != null)
+        {
+			BombBlock bombBlock = base.gameObject.GetComponent(typeof(BombBlock)) as BombBlock;
+			bombBlock.disableBomb();
+		}
+		this.isNav = false;
+		this.rigidbody.isKinematic = true;
+	}
+    public virtual void Main()
+    {
+    }
+}

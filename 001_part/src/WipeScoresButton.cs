@@ -1,0 +1,22 @@
+using UnityEngine;
+
+[System.Serializable]
+public class WipeScoresButton : RollOverButton
+{
+	private bool isUsed;
+
+	public ScoreData scoreData;
+
+	public override void  doAction ()
+	{
+		if (!isUsed)
+		{
+			base.doAction ();
+			Debug.Log ("wipedScores");
+		}
+	}
+
+	public override void  Main ()
+	{
+	}
+}

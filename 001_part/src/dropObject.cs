@@ -1,0 +1,15 @@
+using Boo.Lang.Runtime;
+using System;
+using UnityEngine;
+
+[Serializable]
+public class DropObject : MonoBehaviour
+{
+   
+    public DropObject()
+    {
+         
+    }
+
+    public virtual void Main() { } 
+}
