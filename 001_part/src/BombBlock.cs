@@ -13,11 +13,11 @@ public class BombBlock : MonsterBlock
 		bombEnabled = true;
 	}
 
-	public override void disableBomb (){
+	public virtual void disableBomb (){
 		bombEnabled = false;
 	}
 
-	public override void allowBomb (){
+	public virtual void allowBomb (){
 		bombEnabled = true;
 	}
 

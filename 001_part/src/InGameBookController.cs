@@ -48,7 +48,7 @@ public class InGameBookController : GameScoreBoard
 
 	public int successType = 1;
 
-	public override void  Awake ()
+	public virtual void  Awake ()
 	{
 		bool flag = true;
 		smallText1.gameObject.active = flag;

@@ -1,23 +1,6 @@
 using System;
 using UnityEngine;
 using UnityScript.Lang;
-public enum SpinStyle
-{
-	ROTATE_NONE,
-	ROTATE_X,
-	ROTATE_Y,
-	ROTATE_XY
-}
-
-public enum SceneType
-{
-	LEVEL,
-	SELECT,
-	NAVIGATION,
-	COMPLETION,
-	INTRO
-}
-
 [System.Serializable]
 public class LevelSettings : MonoBehaviour
 {

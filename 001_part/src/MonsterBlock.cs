@@ -118,7 +118,7 @@ using UnityEngine;
             voiceSounds.ScaleDistance(mySoundScaleLast);
         }
 
-        public override void updateFace(){
+        public virtual void updateFace(){
             float soundForce = 1;
             float soundTimer = 1.2F;
             bool hitMode = false;
@@ -241,7 +241,7 @@ using UnityEngine;
             base.hitByBall(contact);
         }
         
-        public override void updateHit(){
+        public virtual void updateHit(){
 
             CancelInvoke("updateFace");
             
@@ -281,7 +281,7 @@ using UnityEngine;
             
         }
 
-        public override void updateRotation(){
+        public virtual void updateRotation(){
             float rotToSet = 0;
             Vector3 camDirr = (-transform.position + blockManager.gunLocation);
             camDirr.Normalize();
@@ -319,7 +319,7 @@ using UnityEngine;
                 iTween.PunchPosition(faceModel.gameObject, ht);
             }
         }
-        public override void makeFace(){
+        public virtual void makeFace(){
             GameObject newMF = new GameObject("face");
             newMF.transform.position = this.transform.position;
             newMF.transform.rotation = this.transform.rotation;

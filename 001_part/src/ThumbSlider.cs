@@ -44,11 +44,11 @@ public class ThumbSlider : InteractiveGameObject
 	
 	bool isStarted;
 	
-	public override void Awake(){}
+	public virtual void Awake(){}
 	
 	public override void Start(){init();}
 	
-	public override void init()
+	public virtual void init()
 	{
 		if(isStarted == false)
 		{
@@ -95,7 +95,7 @@ public class ThumbSlider : InteractiveGameObject
 		}
 	}
 	
-	public override void setNavigationControl(GameObject nav)
+	public virtual void setNavigationControl(GameObject nav)
 	{
 		init();
 		hasNavResponsibility = true;
@@ -103,7 +103,7 @@ public class ThumbSlider : InteractiveGameObject
 		if(navController == null)hasNavResponsibility = false;
 	}
 	
-	public override void setSpinStyle(SpinStyle spin)
+	public virtual void setSpinStyle(SpinStyle spin)
 	{
 		spinStyle = spin;
 	}
@@ -116,7 +116,7 @@ public class ThumbSlider : InteractiveGameObject
 	}
 	
 	//what to do on move
-	public override void updateRotation(InteractionObject io)
+	public virtual void updateRotation(InteractionObject io)
 	{
 		
 		switch(spinStyle)
@@ -127,7 +127,7 @@ public class ThumbSlider : InteractiveGameObject
 		}
 	}
 	
-	public override void slideX(InteractionObject io)
+	public virtual void slideX(InteractionObject io)
 	{
 		if(isSliding) iTween.Stop(rotationTarget.gameObject);
 		float dragDelta = 1.5f*(-dragX + io.evt.position.x)*screenFactor;
@@ -142,7 +142,7 @@ public class ThumbSlider : InteractiveGameObject
 		dragX = io.evt.position.x;
 	}
 	
-	public override void forceSlideX(int i)
+	public virtual void forceSlideX(int i)
 	{
 		int mover = (i-1);
 		float moveAmount = -rotationTarget.position.x - (mover)*slideItemDist;
@@ -156,7 +156,7 @@ public class ThumbSlider : InteractiveGameObject
 	}
 	
 	//what to do when the touch is finished
-	public override void finishTouch(InteractionObject io)
+	public virtual void finishTouch(InteractionObject io)
 	{
 		switch(spinStyle)
 		{
@@ -182,9 +182,9 @@ public class ThumbSlider : InteractiveGameObject
 		}
 	}
 	
-	public override void endSlide(){isSliding=false;}
+	public virtual void endSlide(){isSliding=false;}
 
-	public override void Update()
+	public virtual void Update()
 	{
 		switch(spinStyle)
 		{
@@ -198,7 +198,7 @@ public class ThumbSlider : InteractiveGameObject
 		}
 	}
 	
-	public override void forceXRotate(float deg)
+	public virtual void forceXRotate(float deg)
 	{
 		float currentRotation = deg;
 
@@ -210,7 +210,7 @@ public class ThumbSlider : InteractiveGameObject
 		rotationTarget.rotation = Quaternion.AngleAxis(viewRotation, new Vector3(0,1,0))*captureRotation;
 	}
 	
-	public override void addXRotate(float deg)
+	public virtual void addXRotate(float deg)
 	{
 		lastRotation = viewRotation;
 		if(useLimit)
@@ -233,7 +233,7 @@ public class ThumbSlider : InteractiveGameObject
 		
 	}
 	
-	public override void rotateX(InteractionObject io)
+	public virtual void rotateX(InteractionObject io)
 	{
 		float dragDelta = -dragX + io.evt.position.x;
 		float currentRotation;

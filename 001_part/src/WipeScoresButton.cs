@@ -12,6 +12,7 @@ public class WipeScoresButton : RollOverButton
 		if (!isUsed)
 		{
 			base.doAction ();
+			scoreData.wipeAllStars ();
 			Debug.Log ("wipedScores");
 		}
 	}

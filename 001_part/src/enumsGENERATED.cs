@@ -18,14 +18,6 @@
 	}
 
 	[System.Serializable]
-	public enum GamePlayState {
-		INTRO = 0,
-		PLAY = 1,
-		END = 2,
-		EXIT = 3
-	}
-
-	[System.Serializable]
 	public enum GamePlayType {
 		IOS = 0,
 		IOS_LITE = 1,

@@ -1,0 +1,8 @@
+[System.Serializable]
+public enum BLOCK
+{
+    BLOCK,
+    MONSTER,
+    HOMEWORK,
+    LEVELSELECT
+}

@@ -1,7 +1,0 @@
-using UnityEngine;
-
-[System.Serializable]
-public class interactionObject : MonoBehaviour
-{
-
-}
