@@ -506,7 +506,7 @@ public class BlockManager : MonoBehaviour
 		int length = this.monsters.length;
 		GameObject[] array = new GameObject[length];
 		int i = 0;
-		for (int j = 0; j < this.monsters.length; j = checked(j + 1))
+		for (int j = 0; j < length; j = checked(j + 1))
 		{
 			if (RuntimeServices.EqualityOperator(this.monsters.Get(i), null))
 			{
@@ -514,11 +514,11 @@ public class BlockManager : MonoBehaviour
 			}
 			else
 			{
-				BlockBase blockBase = this.monsters.Get(j) as BlockBase;
-				print(RuntimeServices.InvokeBinaryOperator("op_Addition", "found block ", this.monsters.Get(j)));
-				if (!RuntimeServices.EqualityOperator(this.monsters.Get(j), null))
+				BlockBase blockBase = this.monsters.Get(i) as BlockBase;
+				print(RuntimeServices.InvokeBinaryOperator("op_Addition", "found block ", this.monsters.Get(i)));
+				if (!RuntimeServices.EqualityOperator(this.monsters.Get(i), null))
 				{
-					array[j] = blockBase.gameObject;
+					array[i] = blockBase.gameObject;
 				}
 				else
 				{

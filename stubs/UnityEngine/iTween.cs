@@ -54,7 +54,7 @@ public class iTween : MonoBehaviour
         tween.delay = tween.Number("delay", 0f);
     }
 
-    public void Update()
+    void Update()
     {
         if (disposed) return;
         if (!running)
