@@ -173,7 +173,7 @@ namespace UnityEngine
             var key = Tuple.Create(type, name, hasArg ? (arg == null ? typeof(void) : arg.GetType()) : null);
             MethodInfo found;
             if (methods.TryGetValue(key, out found)) return found;
-            for (var t = type; found == null && t != null && t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
+            for (var t = type; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
                 var all = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(m => m.Name == name).ToArray();
                 if (hasArg)
