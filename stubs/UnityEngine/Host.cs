@@ -14,7 +14,7 @@ namespace UnityEngine
         public static bool echo;
         public static bool quit;
 
-        // Back to a blank engine. Host.levels and Host.echo are the host's settings and stay.
+        // Back to a blank engine. Host.echo is the host's setting and stays.
         public static void Reset()
         {
             foreach (var g in Engine.objects) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
@@ -30,6 +30,7 @@ namespace UnityEngine
             QualitySettings.currentLevel = QualityLevel.Good; QualitySettings.antiAliasing = 0;
             Physics.gravity = new Vector3(0, -9.81f, 0);
             Random.rng = new System.Random(0);
+            levels.Clear();
             log.Clear();
             quit = false;
         }
