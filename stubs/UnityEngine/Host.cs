@@ -71,8 +71,7 @@ namespace UnityEngine
                     if (b.started || !b.awoken || !Engine.Alive(b, true)) continue;
                     b.started = true;
                     any++;
-                    var routine = Engine.Call(b, "Start") as IEnumerator;
-                    if (routine != null) b.StartCoroutine(routine);
+                    Engine.Call(b, "Start");
                 }
             }
             Engine.Each("FixedUpdate");
@@ -129,7 +128,7 @@ namespace UnityEngine
         {
             internal MonoBehaviour owner;
             internal IEnumerator body;
-            internal Coroutine handle, waitFor;
+            internal Coroutine handle;
             internal double wake;
             internal int frame;
         }
@@ -238,7 +237,7 @@ namespace UnityEngine
             return r.handle;
         }
 
-        // Runs a coroutine to its next yield: null waits a frame, WaitForSeconds its time, a Coroutine its end.
+        // Runs a coroutine to its next yield: null waits a frame, WaitForSeconds its time.
         static bool Advance(Routine r)
         {
             try
@@ -248,12 +247,10 @@ namespace UnityEngine
                     var y = r.body.Current;
                     r.frame = frame + 1;
                     r.wake = y is WaitForSeconds ? Time.now + ((WaitForSeconds)y).seconds : 0;
-                    r.waitFor = y as Coroutine;
                     return true;
                 }
             }
             catch (Exception e) { Debug.LogError(e.GetType().Name + ": " + e.Message + " (in a coroutine of " + r.owner.GetType().Name + ")\n" + e.StackTrace); }
-            r.handle.done = true;
             return false;
         }
 
@@ -267,8 +264,8 @@ namespace UnityEngine
             }
             foreach (var r in routines.ToList())
             {
-                if (r.owner.destroyed || !r.owner.go.activeSelf) { routines.Remove(r); r.handle.done = true; continue; }
-                if (frame < r.frame || Time.now + Epsilon < r.wake || (r.waitFor != null && !r.waitFor.done)) continue;
+                if (r.owner.destroyed || !r.owner.go.activeSelf) { routines.Remove(r); continue; }
+                if (frame < r.frame || Time.now + Epsilon < r.wake) continue;
                 if (!Advance(r)) routines.Remove(r);
             }
         }

@@ -46,14 +46,11 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 
-        // Unity's key names: "a", "escape", "left", "space", "return", "1" ...
+        // A key by Unity's name for it, such as "escape".
         public static bool GetKey(string name)
         {
             KeyCode key;
-            var n = name.Trim().ToLowerInvariant();
-            if (n == "left" || n == "right" || n == "up" || n == "down") n += "arrow";
-            else if (n.Length == 1 && char.IsDigit(n[0])) n = "alpha" + n;
-            return Enum.TryParse(n, true, out key) && keys.Contains(key);
+            return Enum.TryParse(name, true, out key) && keys.Contains(key);
         }
 
         internal static void Clear()

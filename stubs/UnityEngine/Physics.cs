@@ -27,12 +27,11 @@ namespace UnityEngine
             {
                 var col = c as Collider;
                 if (col == null || !col.enabled || !col.go.inScene || !col.go.activeSelf || (layerMask & (1 << col.go.layer)) == 0) continue;
-                Vector3 normal;
-                float t = col.Hit(origin, dir, out normal);
+                float t = col.Hit(origin, dir);
                 if (t < 0 || t > distance) continue;
                 distance = t;
                 found = true;
-                hitInfo = new RaycastHit { collider = col, distance = t, point = origin + dir * t, normal = normal };
+                hitInfo = new RaycastHit { collider = col, distance = t, point = origin + dir * t };
             }
             return found;
         }
@@ -40,7 +39,7 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Vector3 point, normal;
+        public Vector3 point;
         public float distance;
         public Collider collider;
 
@@ -87,12 +86,10 @@ namespace UnityEngine
             }
         }
 
-        internal virtual float Hit(Vector3 o, Vector3 d, out Vector3 normal)
+        internal virtual float Hit(Vector3 o, Vector3 d)
         {
-            normal = Vector3.zero;
             Vector3 c = transform.position, s = transform.localScale;
             float near = float.NegativeInfinity, far = float.PositiveInfinity;
-            int axis = 0;
             for (int i = 0; i < 3; i++)
             {
                 float oi = i == 0 ? o.x : i == 1 ? o.y : o.z, di = i == 0 ? d.x : i == 1 ? d.y : d.z;
@@ -100,12 +97,10 @@ namespace UnityEngine
                 if (Math.Abs(di) < 1e-9f) { if (oi < ci - h || oi > ci + h) return -1; continue; }
                 float t1 = (ci - h - oi) / di, t2 = (ci + h - oi) / di;
                 if (t1 > t2) { var x = t1; t1 = t2; t2 = x; }
-                if (t1 > near) { near = t1; axis = i; }
+                near = Math.Max(near, t1);
                 far = Math.Min(far, t2);
             }
             if (near > far || near < 0) return -1;
-            float sign = (axis == 0 ? d.x : axis == 1 ? d.y : d.z) > 0 ? -1 : 1;
-            normal = new Vector3(axis == 0 ? sign : 0, axis == 1 ? sign : 0, axis == 2 ? sign : 0);
             return near;
         }
     }
@@ -121,9 +116,8 @@ namespace UnityEngine
     {
         public float radius = 0.5f;
 
-        internal override float Hit(Vector3 o, Vector3 d, out Vector3 normal)
+        internal override float Hit(Vector3 o, Vector3 d)
         {
-            normal = Vector3.zero;
             var s = transform.localScale;
             float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
             var oc = o - transform.position;
@@ -131,7 +125,6 @@ namespace UnityEngine
             if (disc < 0) return -1;
             float t = -b - (float)Math.Sqrt(disc);
             if (t < 0) return -1;
-            normal = (o + d * t - transform.position).normalized;
             return t;
         }
     }
@@ -162,7 +155,7 @@ namespace UnityEngine
 
     public struct ContactPoint
     {
-        public Vector3 point, normal;
+        public Vector3 point;
         public Collider thisCollider, otherCollider;
     }
 }
