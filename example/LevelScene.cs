@@ -46,7 +46,8 @@ public static class LevelScene
         return button;
     }
 
-    static GameObject Prefab(string name, params System.Type[] components)
+    // An asset GameObject (not in the scene) with its components.
+    public static GameObject Prefab(string name, params System.Type[] components)
     {
         GameObject prefab = Host.Prefab(name);
         foreach (System.Type type in components) prefab.AddComponent(type);

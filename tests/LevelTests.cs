@@ -3,17 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestSetup;
 
 public class LevelTests
 {
-    // Stands in for the scene's "SceneHopper" and for a trigger that hears the ball.
-    public class HopperProbe : MonoBehaviour
-    {
-        public List<object> got = new List<object>();
-        public void QueueNextScene(string scene) { got.Add(scene); }
-        public void onTriggerBall(Projectile ball) { got.Add(ball); }
-    }
-
     static readonly Vector2 Center = new Vector2(512, 384);
 
     public LevelTests()
@@ -21,8 +14,6 @@ public class LevelTests
         Host.Reset();
         AchievementHandler.gamePlayType = GamePlayType.IOS;
     }
-
-    static void NoErrors() { Assert.DoesNotContain(Host.log, line => line.StartsWith("ERROR:")); }
 
     static void Level(Action tweak)
     {
@@ -93,11 +84,11 @@ public class LevelTests
     [Fact]
     public void Boot_GoesThroughTheSceneHopperWhenThereIsOne()
     {
-        HopperProbe hopper = null;
+        SceneHopperProbe hopper = null;
         Host.LoadScene("MainPersistent", () =>
         {
             LevelScene.Make("_Main", Vector3.zero, null, typeof(MainPersistent));
-            hopper = LevelScene.Make("SceneHopper", Vector3.zero, null, typeof(HopperProbe)).GetComponent<HopperProbe>();
+            hopper = LevelScene.Make("SceneHopper", Vector3.zero, null, typeof(SceneHopperProbe)).GetComponent<SceneHopperProbe>();
         });
         Host.Run(0.3f);
         Assert.Equal("MainPersistent", Application.loadedLevelName);
@@ -346,9 +337,9 @@ public class LevelTests
     public void ProjectileTrigger_SendsOnTriggerBallToWhatItEntered()
     {
         GameObject ball = LevelScene.Make("ball", Vector3.zero, null, typeof(Rigidbody), typeof(SphereCollider), typeof(Projectile));
-        GameObject trigger = LevelScene.Make("trigger", Vector3.zero, null, typeof(BoxCollider), typeof(HopperProbe));
+        GameObject trigger = LevelScene.Make("trigger", Vector3.zero, null, typeof(BoxCollider), typeof(SceneHopperProbe));
         ball.SendMessage("OnTriggerEnter", trigger.GetComponent<Collider>());
-        Assert.Equal(new object[] { ball.GetComponent<Projectile>() }, trigger.GetComponent<HopperProbe>().got);
+        Assert.Equal(new object[] { ball.GetComponent<Projectile>() }, trigger.GetComponent<SceneHopperProbe>().got);
     }
 
     [Fact]
@@ -465,7 +456,7 @@ public class LevelTests
 
         Host.Reset();
         LevelScene.Load();
-        HopperProbe hopper = LevelScene.Make("SceneHopper", Vector3.zero, null, typeof(HopperProbe)).GetComponent<HopperProbe>();
+        SceneHopperProbe hopper = LevelScene.Make("SceneHopper", Vector3.zero, null, typeof(SceneHopperProbe)).GetComponent<SceneHopperProbe>();
         Host.Run(1.5f);
         Host.acceleration = new Vector3(3, 0, 0);
         GameObject.Find("_GameEngine").GetComponent<MonsterBlocks>().checkShakeRestart();

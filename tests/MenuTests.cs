@@ -3,15 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestSetup;
 
 public class MenuTests : IDisposable
 {
-    public class SceneHopperProbe : MonoBehaviour
-    {
-        public List<string> scenes = new List<string>();
-        public void QueueNextScene(string scene) { scenes.Add(scene); }
-    }
-
     public class AdProbe : MonoBehaviour
     {
         public int ads;
@@ -61,11 +56,6 @@ public class MenuTests : IDisposable
     static GameObject Ball()
     {
         return Make("testBall", Vector3.zero, null, typeof(Rigidbody), typeof(SphereCollider), typeof(Projectile));
-    }
-
-    static void NoErrors()
-    {
-        Assert.DoesNotContain(Host.log, l => l.StartsWith("ERROR:"));
     }
 
     static string Letters(Component block)
@@ -352,10 +342,10 @@ public class MenuTests : IDisposable
         Host.SetMouse(new Vector2(900, 100), true); Host.Step();
         Assert.Equal(1f, button.transform.localScale.x, 3);
         Host.SetMouse(Ui(button), false); Host.Step();
-        Assert.Empty(hopper.scenes);
+        Assert.Empty(hopper.got);
 
         LevelScene.Click(Ui(button));
-        Assert.Equal(new[] { "navigation_MAC" }, hopper.scenes);
+        Assert.Equal(new object[] { "navigation_MAC" }, hopper.got);
         Assert.Equal(LevelScene.Name, Application.loadedLevelName);
         NoErrors();
     }

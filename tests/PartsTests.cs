@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestSetup;
 
 public class ReadyListener : MonoBehaviour
 {
@@ -20,9 +21,8 @@ public class PartsTests
     static T Add<T>(string name, params Type[] more) where T : Component { return Make(name, more.Concat(new[] { typeof(T) }).ToArray()).GetComponent<T>(); }
     static Vector3 V(float x, float y, float z) => new Vector3(x, y, z);
     static Vector2 V2(float x = 0, float y = 0) => new Vector2(x, y);
-    static GameObject Prefab(string name, params Type[] types) { var p = Host.Prefab(name); foreach (var t in types) p.AddComponent(t); return p; }
+    static GameObject Prefab(string name, params Type[] types) => LevelScene.Prefab(name, types);
     static void Near(Vector3 expected, Vector3 actual, float tol = 1e-3f) => Assert.True((expected - actual).magnitude < tol, expected + " != " + actual);
-    static void Clean() => Assert.DoesNotContain(Host.log, l => l.StartsWith("ERROR:"));
 
     static List<GameObject> All(string name)
     {
@@ -75,7 +75,7 @@ public class PartsTests
         Host.Step();
         Assert.Equal(130f + 80f / 60f, slider.viewRotation, 3);
         FacesCentre(slider.viewRotation);
-        Clean();
+        NoErrors();
     }
 
     [Fact]
@@ -131,7 +131,7 @@ public class PartsTests
         Assert.Equal(-0.125f * 165, paralax.transform.position.x, 3);
         Assert.Equal(paralax.groupA.position.x + 165, paralax.groups[0].position.x, 3);
         Assert.Equal(paralax.groupA.position.x - 165, paralax.groups[1].position.x, 3);
-        Clean();
+        NoErrors();
     }
 
     static Vector2[] Uv(float x, float y, float w, float h)
@@ -169,7 +169,7 @@ public class PartsTests
             monster.GetComponent<MonsterBlock>().updateRotation();
             Near(facing[i], face.transform.forward);
         }
-        Clean();
+        NoErrors();
     }
 
     static DropEngine Drop()
@@ -213,7 +213,7 @@ public class PartsTests
         Near(V(1.2f, 0, 20).normalized, engine.mainCamera.forward);
         HitTop(engine.ball.gameObject);
         Assert.Equal("GeekClassicsGameOver", Application.loadedLevelName);
-        Clean();
+        NoErrors();
     }
 
     [Fact]
@@ -228,7 +228,7 @@ public class PartsTests
         Assert.False(top);
         Assert.Equal(-42f, engine.shelfMaker.nextHeight);
         Assert.Equal(20, All("shelf(Clone)").Count);
-        Clean();
+        NoErrors();
     }
 
     // The panda, two orange blocks (colour1), a purple one (colour2) and the orbiting camera `a`.
@@ -297,7 +297,7 @@ public class PartsTests
         Assert.Equal(2, PlayerPrefs.GetInt("gameMode"));
         LevelScene.Click(V2(60, 738));
         Assert.Equal("zone1", Application.loadedLevelName);
-        Clean();
+        NoErrors();
     }
 
     [Fact]
@@ -318,7 +318,7 @@ public class PartsTests
         Host.Step();
         Assert.Equal("zone1", Application.loadedLevelName);
         Assert.Null(GameObject.Find("panda"));
-        Clean();
+        NoErrors();
     }
 
     static Mesh Square()
@@ -363,7 +363,7 @@ public class PartsTests
         Near(V(1, -1, 0), balls[3].transform.position);
         MeshOnBalls(balls, blob);
         Near(V(1, 0.25f, 0), blob.sideguard.position);
-        Clean();
+        NoErrors();
     }
 
     [Fact]
@@ -381,7 +381,7 @@ public class PartsTests
         Near(V(6, 0, 1), balls[3].transform.position);
         MeshOnBalls(balls, body);
         Near(balls[1].transform.position, body.transform.position);
-        Clean();
+        NoErrors();
     }
 
     [Fact]
@@ -457,7 +457,7 @@ public class PartsTests
             Assert.False(Host.quit);
             Host.Run(0.3f);
             Assert.True(Host.quit);
-            Clean();
+            NoErrors();
         }
     }
 
@@ -484,7 +484,7 @@ public class PartsTests
         Host.Pause(true);
         Host.Pause(false);
         Assert.Equal(1, PlayerPrefs.GetInt("askRR"));
-        Clean();
+        NoErrors();
     }
 
     [Fact]
@@ -523,7 +523,7 @@ public class PartsTests
         Assert.NotNull(GameObject.Find("cursor"));
         Assert.NotNull(GameObject.Find("sounds"));
         Assert.Null(GameObject.Find("burst"));
-        Clean();
+        NoErrors();
     }
 
     [Fact]
@@ -563,6 +563,6 @@ public class PartsTests
         Host.Step();
         Assert.Single(All("made1(Clone)"));
         Assert.Single(All("made2(Clone)"));
-        Clean();
+        NoErrors();
     }
 }
