@@ -142,15 +142,15 @@ public class MenuTests : IDisposable
             GameObject slider = Make("ThumbSliderObject", new Vector3(0, 100, 0), null, typeof(BoxCollider), typeof(ThumbSlider));
             slider.layer = 10;
             slider.transform.localScale = new Vector3(40, 30, 1);
-            GameObject nav = Make("_Navigation", Vector3.zero, null);
+            // the controller starts before the padlocks
+            GameObject nav = Make("_Navigation", Vector3.zero, null, typeof(NavigationController));
             for (int world = 1; world <= 3; world++)
             {
                 GameObject go = Make("world" + world, new Vector3(-22 * (world - 1), 1, 0), nav.transform, typeof(Rigidbody), typeof(BoxCollider), typeof(NavigationBlock));
                 go.GetComponent<NavigationBlock>().targetDestination = world;
-                Make("padlock", new Vector3(-22 * (world - 1), 5, -1), go.transform, typeof(PadLockController));
+                Make("padlock", new Vector3(-22 * (world - 1), 7, -1), go.transform, typeof(PadLockController));
                 blocks.Add(go.GetComponent<NavigationBlock>());
             }
-            nav.AddComponent(typeof(NavigationController));
         }, "navigation_MAC");
         return blocks.ToArray();
     }
@@ -164,10 +164,11 @@ public class MenuTests : IDisposable
     public void Job07_WorldNavigation_UnlocksBySlidesToAndLoadsTheWorld()
     {
         NavigationBlock[] worlds = NavScene();
-        Assert.False(worlds[1].rigidbody.isKinematic);
-        Assert.Equal(105f, PadLockY(worlds[1]));
+        Assert.False(worlds[0].rigidbody.isKinematic);
+        Assert.True(worlds[1].rigidbody.isKinematic);
+        Assert.Equal(107f, PadLockY(worlds[1]));
         Assert.True(worlds[2].rigidbody.isKinematic);
-        Assert.Equal(5f, PadLockY(worlds[2]));
+        Assert.Equal(7f, PadLockY(worlds[2]));
 
         Drag(700, 300);
         Host.Run(2f);
@@ -176,6 +177,14 @@ public class MenuTests : IDisposable
         Host.Run(0.7f);
         Assert.Equal("levelSelect002", Application.loadedLevelName);
         Assert.Equal("World2_level", PlayerPrefs.GetString("currentGameWorld"));
+
+        // reopened, the view returns to the kept world and only it can be hit
+        worlds = NavScene();
+        Host.Run(2f);
+        Assert.Equal(-22f, Camera.main.transform.position.x, 3);
+        LevelScene.Collide(Ball(), worlds[0].gameObject);
+        Host.Run(0.7f);
+        Assert.Equal("navigation_MAC", Application.loadedLevelName);
         NoErrors();
     }
 
@@ -343,6 +352,10 @@ public class MenuTests : IDisposable
         Assert.Equal(1f, button.transform.localScale.x, 3);
         Host.SetMouse(Ui(button), false); Host.Step();
         Assert.Empty(hopper.got);
+        Host.SetMouse(Ui(button), true); Host.Step();
+        Host.SetMouse(new Vector2(900, 100), false); Host.Step();
+        Assert.Empty(hopper.got);
+        Assert.Equal(1f, button.transform.localScale.x, 3);
 
         LevelScene.Click(Ui(button));
         Assert.Equal(new object[] { "navigation_MAC" }, hopper.got);

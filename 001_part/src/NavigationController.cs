@@ -6,12 +6,19 @@ public class NavigationController : MonoBehaviour
 {
     private Component[] navigationBlocks;
 
-    public virtual void Start()
+    public virtual void Awake()
     {
+        NotificationCenter.DefaultCenter().AddObserver(gameObject, "OnStartGameReady");
+    }
+
+    //unlocks when the scene is ready, then returns to the world that was last chosen
+    public virtual void OnStartGameReady()
+    {
+        ThumbSlider thumbSlider = null;
         GameObject sliderObject = GameObject.Find("ThumbSliderObject");
         if (sliderObject != null)
         {
-            ThumbSlider thumbSlider = sliderObject.GetComponent(typeof(ThumbSlider)) as ThumbSlider;
+            thumbSlider = sliderObject.GetComponent(typeof(ThumbSlider)) as ThumbSlider;
             thumbSlider.setNavigationControl(gameObject);
         }
         ScoreData scoreData = GameObject.Find("_GameEngine").GetComponent(typeof(ScoreData)) as ScoreData;
@@ -31,6 +38,10 @@ public class NavigationController : MonoBehaviour
                 if (padLock != null) padLock.showMe();
             }
         }
+        string world = PlayerPrefs.GetString("currentGameWorld", "World1_level");
+        int view = int.Parse(world.Substring(5, world.Length - 11));
+        if (thumbSlider != null) thumbSlider.forceSlideX(view);
+        setCurrentView(view);
     }
 
     public virtual void setCurrentView(int view)

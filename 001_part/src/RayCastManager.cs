@@ -56,7 +56,11 @@ public class RayCastManager : MonoBehaviour
                         break;
                     case ProxyTouchPhase.Ended:
                     case ProxyTouchPhase.Canceled:
-                        if (touch.phase == ProxyTouchPhase.Ended)
+                        if (touch.phase == ProxyTouchPhase.Ended && !lostSwipes.ContainsKey(touch.fingerId) && touchTarget(touch) != swipe.target)
+                        {
+                            swipe.lostTouch(touch);
+                        }
+                        else if (touch.phase == ProxyTouchPhase.Ended)
                         {
                             swipe.endTouch(touch);
                         }
