@@ -253,17 +253,24 @@ public class MenuTests : IDisposable
         Host.Step();
         Assert.Equal("completed", Application.loadedLevelName);
 
-        LevelScene.Load();
-        Host.Run(1.5f);
+        // winning a level of world 4 by play completes that zone, both ways
         for (int zone = 1; zone <= 3; zone++) PlayerPrefs.SetFloat("local_complete_zone_" + zone + "_full", 100f);
-        AchievementHandler.ReportAchievement(GCACHIEVEMENTS.COMPLETE_ZONE_4_FULL);
+        PlayerPrefs.SetFloat("local_complete_zone_4", 0f);
+        for (int level = 1; level <= 20; level++) PlayerPrefs.SetInt("World4_level" + level + "_stars", 3);
+        Level(s =>
+        {
+            s.levelWorld = 4;
+            Make("4", Vector3.zero, GameObject.Find("_LevelNames").transform, typeof(LevelNames));
+        });
+        LevelScene.blockManager.winLevel();
         Host.Step();
+        Assert.Equal(100f, PlayerPrefs.GetFloat("local_complete_zone_4"));
         Assert.Equal("completed100p", Application.loadedLevelName);
         NoErrors();
     }
 
     [Fact]
-    public void Achievements_LiteNamesTheZoneAndCompletesOnZoneOne()
+    public void Achievements_LiteNamesTheZoneAndShotsAndCompletesOnZoneOne()
     {
         Host.LoadScene(LevelScene.Name, () =>
         {
@@ -272,6 +279,10 @@ public class MenuTests : IDisposable
         });
         AchievementHandler.DefaultHandler();
         Host.Run(1.5f);
+        LevelScene.book.setShotsTaken(300, 300, true);
+        Assert.Equal(100f, PlayerPrefs.GetFloat("local_shoot_300_xmas"));
+        Assert.Equal("shot 300 balls", LevelScene.achievements.textName.text);
+        Host.Run(3.7f);
         AchievementHandler.ReportAchievement(GCACHIEVEMENTS.COMPLETE_ZONE_1);
         Assert.Equal(100f, PlayerPrefs.GetFloat("local_complete_zone_1_xmas"));
         Assert.Equal("Lite complete", LevelScene.achievements.textName.text);

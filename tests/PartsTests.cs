@@ -228,6 +228,9 @@ public class PartsTests
         Assert.False(top);
         Assert.Equal(-42f, engine.shelfMaker.nextHeight);
         Assert.Equal(20, All("shelf(Clone)").Count);
+        // the planks of the shelves made and remade, flipped or not, lie within the 30-wide playfield
+        Host.Run(10f, 0.1f);
+        Assert.All(All("bit(Clone)"), b => Assert.InRange(Math.Abs(b.transform.position.x) + Math.Abs(b.transform.localScale.x) / 2, 0f, 15.001f));
         NoErrors();
     }
 
@@ -292,6 +295,9 @@ public class PartsTests
         Assert.Null(zone.GetComponent<Collider>());
         Assert.False(deathZone.activeWeapon);
         Assert.Equal(1, Shoot());
+        Host.SetMouse(V2(600, 738), true); Host.Step();
+        Host.SetMouse(V2(300, 738), false); Host.Step();
+        Assert.Equal("win", Mode());
         LevelScene.Click(V2(300, 738));
         Assert.Equal("orange blocks only", Mode());
         Assert.Equal(2, PlayerPrefs.GetInt("gameMode"));
@@ -314,6 +320,8 @@ public class PartsTests
         LevelScene.Click(V2(60, 738));
         Assert.Equal("zone0", Application.loadedLevelName);
         Zone("zone1", 1);
+        GameObject.Find("camera").GetComponent<a>().target = null;
+        Host.Step();
         Host.acceleration = V(0, 2, 0);
         Host.Step();
         Assert.Equal("zone1", Application.loadedLevelName);
@@ -321,11 +329,12 @@ public class PartsTests
         NoErrors();
     }
 
+    // Two triangles that each hold their own copies of the shared corners, the last vertex a copy.
     static Mesh Square()
     {
         var mesh = new Mesh();
-        mesh.vertices = new[] { V(0, 0, 0), V(1, 0, 0), V(0, 0, 1), V(1, 0, 1) };
-        mesh.triangles = new[] { 0, 2, 1, 2, 3, 1 };
+        mesh.vertices = new[] { V(0, 0, 0), V(0, 0, 1), V(1, 0, 0), V(1, 0, 1), V(1, 0, 0), V(0, 0, 1) };
+        mesh.triangles = new[] { 0, 1, 2, 5, 3, 4 };
         return mesh;
     }
 
@@ -354,15 +363,16 @@ public class PartsTests
         Host.LoadScene("blob", () =>
         {
             blob = Add<BlobController>("blob", typeof(MeshFilter));
+            blob.transform.position = V(6, 1, 0);
             blob.GetComponent<MeshFilter>().mesh = Square();
             blob.ballObject = Prefab("blobBall", typeof(Rigidbody), typeof(SphereCollider), typeof(ConstantForce));
             blob.sideguard = Make("sideguard").transform;
         });
         Host.Step();
         var balls = Jointed<FixedJoint>("blobBall(Clone)");
-        Near(V(1, -1, 0), balls[3].transform.position);
+        Near(V(7, 0, 0), balls[3].transform.position);
         MeshOnBalls(balls, blob);
-        Near(V(1, 0.25f, 0), blob.sideguard.position);
+        Near(V(35 / 6f, 5 / 6f, 0), blob.sideguard.position);
         NoErrors();
     }
 

@@ -318,6 +318,8 @@ using UnityEngine;
 				case GamePlayType.IOS_LITE:
 					switch (ach)
 					{
+						case GCACHIEVEMENTS.SHOOT_300:
+							return "shoot_300_xmas";
 						case GCACHIEVEMENTS.HIDDEN_SWITCH:
 							return "hidden_switch";
 						case GCACHIEVEMENTS.UNLOCK_ZONE_2:

@@ -47,7 +47,7 @@ public class BlobController : MonoBehaviour
             found = false;
             foreach(GameObject ball in ballList)
             {
-                if(Vector3.Distance(vert,ball.transform.position) < 0.1)
+                if(Vector3.Distance(transform.TransformPoint(vert),ball.transform.position) < 0.1)
                 {
                     found = true;
                     ballList.Add(ball);
@@ -65,6 +65,7 @@ public class BlobController : MonoBehaviour
         }
         mesh.vertices = verts;
 
+        found = false;
         for(int i =0;i<tri.Length;i+=3)
         {
             var tri1 = tri[i];

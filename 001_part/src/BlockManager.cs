@@ -340,7 +340,11 @@ public class BlockManager : MonoBehaviour
 					}
 					else
 					{
-						if (zone == 10)
+						if (zone == 4)
+						{
+							AchievementHandler.ReportAchievement(GCACHIEVEMENTS.COMPLETE_ZONE_4, zoneCompletionStatus);
+						}
+						else if (zone == 10)
 						{
 							AchievementHandler.ReportAchievement(GCACHIEVEMENTS.COMPLETE_ZONE_1, zoneCompletionStatus);
 						}
@@ -367,7 +371,11 @@ public class BlockManager : MonoBehaviour
 					}
 					else
 					{
-						if (zone == 10)
+						if (zone == 4)
+						{
+							AchievementHandler.ReportAchievement(GCACHIEVEMENTS.COMPLETE_ZONE_4_FULL, zoneCompletionStatus);
+						}
+						else if (zone == 10)
 						{
 							AchievementHandler.ReportAchievement(GCACHIEVEMENTS.COMPLETE_ZONE_1_FULL, zoneCompletionStatus);
 						}

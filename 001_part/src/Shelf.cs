@@ -42,7 +42,7 @@ public class Shelf : MonoBehaviour
 
             if (current + width > drawWidth)
             {
-                width -= (drawWidth-(current+width));
+                width += (drawWidth-(current+width));
                 keepAdding = true;
             }
 

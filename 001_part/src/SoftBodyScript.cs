@@ -48,7 +48,7 @@ public class SoftBodyScript : MonoBehaviour
 			bool exists = false;
 			foreach (object existingBall in ballList)
 			{
-				float distance = Vector3.Distance(verts[i], ((GameObject)existingBall).transform.position);
+				float distance = Vector3.Distance(transform.TransformPoint(verts[i]), ((GameObject)existingBall).transform.position);
 				if (distance < 0.1f)
 				{
 					exists = true;

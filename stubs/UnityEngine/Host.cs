@@ -95,7 +95,12 @@ namespace UnityEngine
             for (int n = (int)Math.Ceiling(seconds / dt - 1e-4); n > 0; n--) Step(dt);
         }
 
-        public static void SetMouse(Vector2 position, bool leftHeld) { Input.mouse = new Vector3(position.x, position.y, 0); Input.mouseHeld = leftHeld; }
+        public static void SetMouse(Vector2 position, bool leftHeld)
+        {
+            Input.mouse = new Vector3(position.x, position.y, 0);
+            Input.mouseHeld = leftHeld;
+            if (leftHeld && !Input.mouseWasHeld) Input.pressedAt = Input.mouse;
+        }
         public static void SetKey(KeyCode key, bool held) { if (held) Input.keys.Add(key); else Input.keys.Remove(key); }
         public static void SetTouches(params Touch[] touches) { Input.touchList = touches == null ? new Touch[0] : (Touch[])touches.Clone(); }
         public static Vector3 acceleration { set { Input.tilt = value; } }

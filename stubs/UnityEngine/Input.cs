@@ -30,7 +30,7 @@ namespace UnityEngine
         internal static Touch[] touchList = new Touch[0];
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         internal static bool mouseHeld, mouseWasHeld;
-        internal static Vector3 mouse, tilt;
+        internal static Vector3 mouse, tilt, pressedAt;
         internal static DeviceOrientation orientation;
 
         public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
@@ -58,7 +58,7 @@ namespace UnityEngine
             touchList = new Touch[0];
             keys.Clear();
             mouseHeld = mouseWasHeld = false;
-            mouse = tilt = Vector3.zero;
+            mouse = tilt = pressedAt = Vector3.zero;
             orientation = DeviceOrientation.Unknown;
         }
     }

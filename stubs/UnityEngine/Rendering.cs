@@ -124,8 +124,9 @@ namespace UnityEngine
 
         public static bool Button(Rect position, Texture image, string style)
         {
-            var m = Input.mousePosition;
-            return Input.GetMouseButtonUp(0) && position.Contains(m.x, Screen.height - m.y);
+            // true on a release over the button when the press began on it too
+            Vector3 m = Input.mousePosition, p = Input.pressedAt;
+            return Input.GetMouseButtonUp(0) && position.Contains(m.x, Screen.height - m.y) && position.Contains(p.x, Screen.height - p.y);
         }
     }
 }

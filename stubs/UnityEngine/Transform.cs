@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    // Holds world values; moving or turning a transform carries its children along.
+    // Holds world values; moving, turning or scaling a transform carries its children along.
     public sealed class Transform : Component, IEnumerable
     {
         internal Vector3 pos;
@@ -12,7 +12,20 @@ namespace UnityEngine
         internal Transform up;
         internal readonly List<Transform> kids = new List<Transform>();
 
-        public Vector3 localScale = new Vector3(1, 1, 1);
+        internal Vector3 scale = new Vector3(1, 1, 1);
+
+        // As in the engine, children keep their local places in the parent's scaled space.
+        public Vector3 localScale
+        {
+            get { return scale; }
+            set
+            {
+                var below = new List<KeyValuePair<Transform, Vector3>>();
+                Below(below);
+                scale = value;
+                foreach (var p in below) p.Key.localPosition = p.Value;
+            }
+        }
 
         public Vector3 position
         {
@@ -28,8 +41,8 @@ namespace UnityEngine
 
         public Vector3 localPosition
         {
-            get { return up == null ? pos : Quaternion.Inverse(up.rot) * (pos - up.pos); }
-            set { position = up == null ? value : up.pos + up.rot * value; }
+            get { return up == null ? pos : Vector3.Scale(Inverse(up.lossyScale), Quaternion.Inverse(up.rot) * (pos - up.pos)); }
+            set { position = up == null ? value : up.pos + up.rot * Vector3.Scale(up.lossyScale, value); }
         }
 
         public Quaternion localRotation
@@ -37,6 +50,8 @@ namespace UnityEngine
             get { return up == null ? rot : Quaternion.Inverse(up.rot) * rot; }
             set { rotation = up == null ? value : up.rot * value; }
         }
+
+        Vector3 lossyScale { get { return up == null ? scale : Vector3.Scale(up.lossyScale, scale); } }
 
         public Vector3 forward { get { return rot * new Vector3(0, 0, 1); } }
         public Vector3 right { get { return rot * new Vector3(1, 0, 0); } }
@@ -64,7 +79,7 @@ namespace UnityEngine
             rot = q * rot;
         }
 
-        public void LookAt(Transform target) { LookAt(target.pos, Vector3.up); }
+        public void LookAt(Transform target) { if (target) LookAt(target.pos, Vector3.up); }
         public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.pos, worldUp); }
         public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
         public void LookAt(Vector3 worldPosition, Vector3 worldUp) { rotation = Quaternion.LookRotation(worldPosition - pos, worldUp); }
@@ -76,6 +91,14 @@ namespace UnityEngine
             up = value;
             if (value != null) value.kids.Add(this);
         }
+
+        // Every transform below this one with its local position, parents before their children.
+        void Below(List<KeyValuePair<Transform, Vector3>> below)
+        {
+            foreach (var k in kids) { below.Add(new KeyValuePair<Transform, Vector3>(k, k.localPosition)); k.Below(below); }
+        }
+
+        static Vector3 Inverse(Vector3 s) { return new Vector3(1 / s.x, 1 / s.y, 1 / s.z); }
 
         void Shift(Vector3 d)
         {
