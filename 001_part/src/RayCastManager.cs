@@ -56,17 +56,17 @@ public class RayCastManager : MonoBehaviour
                         break;
                     case ProxyTouchPhase.Ended:
                     case ProxyTouchPhase.Canceled:
-                        if (touch.phase == ProxyTouchPhase.Ended && !lostSwipes.ContainsKey(touch.fingerId) && touchTarget(touch) != swipe.target)
+                        if (touch.phase == ProxyTouchPhase.Canceled)
+                        {
+                            swipe.cancelTouch(touch);
+                        }
+                        else if (!lostSwipes.ContainsKey(touch.fingerId) && touchTarget(touch) != swipe.target)
                         {
                             swipe.lostTouch(touch);
                         }
-                        else if (touch.phase == ProxyTouchPhase.Ended)
-                        {
-                            swipe.endTouch(touch);
-                        }
                         else
                         {
-                            swipe.cancelTouch(touch);
+                            swipe.endTouch(touch);
                         }
                         swipes.Remove(touch.fingerId);
                         lostSwipes.Remove(touch.fingerId);
