@@ -179,9 +179,12 @@ public class LevelTests
         LevelScene.Click(Center);
         Assert.Equal(0, Shooter().getTotalShots());
         Host.Run(1f);
+        // a device reports its touch as the mouse too: one shot
         Host.SetTouches(new Touch { fingerId = 1, position = Center, phase = TouchPhase.Began });
+        Host.SetMouse(Center, true);
         Host.Step();
         Host.SetTouches(new Touch { fingerId = 1, position = Center, phase = TouchPhase.Ended });
+        Host.SetMouse(Center, false);
         Host.Step();
         Host.SetTouches();
         Assert.Equal(1, Shooter().getTotalShots());
@@ -224,9 +227,10 @@ public class LevelTests
     [Fact]
     public void WithoutTimedBalls_OnlyTheBallsThatFellBelowMinus10AreCleanedUp()
     {
-        Level(() => Settings().ballUseTime = false);
+        Level(() => { Settings().ballUseTime = false; Settings().ballDieOnContact = true; });
         Host.Run(1.5f);
         GameObject first = Fire("first"), second = Fire("second");
+        LevelScene.Collide(Fire("third"), LevelScene.homework[0]); // dies on contact
         Host.Run(5f);
         Assert.False(first == null);
         LevelScene.Drop(first);
@@ -358,6 +362,18 @@ public class LevelTests
         Assert.False(book.tryAgainButton.renderer.enabled);
         Assert.Equal(100f, PlayerPrefs.GetFloat("local_complete_level_three_stars"));
         Assert.Equal(5f, PlayerPrefs.GetFloat("local_complete_zone_1"));
+
+        // a later block still moves: the win waits for it, 4 s at the most
+        Host.Reset();
+        LevelScene.Load();
+        Host.Run(1.5f);
+        LevelScene.homework[2].rigidbody.WakeUp();
+        foreach (GameObject monster in LevelScene.monsters) LevelScene.Drop(monster);
+        LevelScene.Drop(LevelScene.bomb);
+        Host.Run(2f);
+        Assert.False(LevelScene.blockManager.levelComplete);
+        Host.Run(2.5f);
+        Assert.True(LevelScene.blockManager.levelComplete);
         NoErrors();
     }
 

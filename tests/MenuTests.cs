@@ -454,8 +454,8 @@ public class MenuTests : IDisposable
         NoErrors();
     }
 
-    // A level with the help button, the tutorial's isolation switch with two messages, and the isolation camera.
-    static HelpButton HelpScene()
+    // A level with the help button, the tutorial's isolation switch with two messages, and the isolation camera when asked.
+    static HelpButton HelpScene(bool isolationCamera = true)
     {
         HelpButton help = null;
         Level(s =>
@@ -464,6 +464,7 @@ public class MenuTests : IDisposable
             GameObject isolation = Make("TutorialCameraSwitch", Vector3.zero, null, typeof(ToggleIsolation));
             Make("message1", new Vector3(0, 0, 5), isolation.transform, typeof(TweenController));
             Make("message2", new Vector3(0, 0, 5), isolation.transform, typeof(TweenController));
+            if (!isolationCamera) return;
             GameObject isoCamera = Make("_IsolationCamera", Vector3.zero, null, typeof(IsolationCamera));
             isoCamera.GetComponent<IsolationCamera>().isolationCamera = Make("isolationView", Vector3.zero, isoCamera.transform, typeof(Camera)).GetComponent<Camera>();
         });
@@ -511,15 +512,16 @@ public class MenuTests : IDisposable
     }
 
     [Fact]
-    public void Help_AFallenMonsterDoesNotHideTheLiveOne()
+    public void Help_AFallenMonsterDoesNotHideTheLiveOne_WithTheIsolationCameraItMakes()
     {
-        HelpButton help = HelpScene();
+        HelpButton help = HelpScene(false);
         LevelScene.Drop(LevelScene.monsters[0]);
         Host.Run(1.2f);
         Assert.True(LevelScene.monsters[0] == null);
         LevelScene.Click(Ui(help));
         Host.Run(3f);
         Assert.Equal(12, LevelScene.monsters[1].layer);
+        Assert.True(GameObject.Find("_IsolationCamera").camera.enabled);
         NoErrors();
     }
 

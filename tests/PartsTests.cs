@@ -68,12 +68,12 @@ public class PartsTests
     public void Job11_View_SliderTurnsViewByDragAndKeys()
     {
         var slider = Slider(false);
-        Drag(slider, 500, 756); // 256 px at 520 degrees per 1024 px
-        Assert.Equal(130f, slider.viewRotation, 3);
-        FacesCentre(130);
+        Drag(slider, 500, 756); // 256 px at 520 degrees per 1024 px, times the 4:3 screen
+        Assert.Equal(520f / 3, slider.viewRotation, 3);
+        FacesCentre(520f / 3);
         Host.SetKey(KeyCode.LeftArrow, true);
         Host.Step();
-        Assert.Equal(130f + 80f / 60f, slider.viewRotation, 3);
+        Assert.Equal(520f / 3 + 80f / 60f, slider.viewRotation, 3);
         FacesCentre(slider.viewRotation);
         NoErrors();
     }
@@ -82,8 +82,8 @@ public class PartsTests
     public void Job11_View_RotationLimitClampsDragAndKeys()
     {
         var slider = Slider(true);
-        Drag(slider, 500, 756); // 256 px at 2 x 10 degrees per 1024 px
-        Assert.Equal(5f, slider.viewRotation, 3);
+        Drag(slider, 500, 756); // 256 px at 2 x 10 degrees per 1024 px, times the 4:3 screen
+        Assert.Equal(20f / 3, slider.viewRotation, 3);
         Drag(slider, 0, 1000);
         Assert.Equal(10f, slider.viewRotation, 3);
         Host.SetKey(KeyCode.RightArrow, true);
@@ -228,9 +228,10 @@ public class PartsTests
         Assert.False(top);
         Assert.Equal(-42f, engine.shelfMaker.nextHeight);
         Assert.Equal(20, All("shelf(Clone)").Count);
-        // the planks of the shelves made and remade, flipped or not, lie within the 30-wide playfield
+        // the planks of the shelves made and remade, flipped or not, have a width and lie within the 30-wide playfield
         Host.Run(10f, 0.1f);
         Assert.All(All("bit(Clone)"), b => Assert.InRange(Math.Abs(b.transform.position.x) + Math.Abs(b.transform.localScale.x) / 2, 0f, 15.001f));
+        Assert.All(All("bit(Clone)"), b => Assert.True(b.transform.localScale.x > 0));
         NoErrors();
     }
 
@@ -343,7 +344,7 @@ public class PartsTests
         var balls = All(ballName);
         Assert.Equal(4, balls.Count);
         var joints = balls.SelectMany(b => b.GetComponents(typeof(T))).Cast<T>().ToList();
-        Assert.Equal(6, joints.Count);
+        Assert.Equal(5, joints.Count); // the shared edge (1, 2) is joined once
         Assert.All(joints, j => Assert.Contains(j.connectedBody.gameObject, balls));
         return balls;
     }
@@ -420,7 +421,7 @@ public class PartsTests
     static float Distance(VerletPoint a, VerletPoint b) => Mathf.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
 
     [Fact]
-    public void Job16_Verlet_FixedPointCloseAndNegativeMin()
+    public void Job16_Verlet_FixedPointCloseNegativeMinAndKeptAngle()
     {
         var pin = new VerletPoint(0, 0) { mobileX = false, mobileY = false };
         var free = new VerletPoint(4, 0);
@@ -438,6 +439,22 @@ public class PartsTests
         d.y = 0.8f;
         keep.update();
         Assert.Equal(5f, Distance(c, d), 4);
+        // with a negative min the current distance is the min, and a max below it holds there too
+        foreach (bool set in new[] { false, true })
+        {
+            var e = new VerletPoint(0, 0);
+            var f = new VerletPoint(3, 4);
+            var held = new VerletConnection(e, f, set ? 1 : -1, set ? 10 : 2);
+            if (set) held.setMaxMin(-1, 2);
+            f.x = 6;
+            f.y = 8;
+            held.update();
+            Assert.Equal(5f, Distance(e, f), 4);
+        }
+        var g = new VerletPoint(0, 0);
+        var h = new VerletPoint(0, 3);
+        new VerletConnection(g, h, 1, 5) { keepAngle = true }.update();
+        Assert.Equal(3f, h.y);
     }
 
     [Fact]
@@ -446,6 +463,9 @@ public class PartsTests
         var parsed = new XMLParser().ParseString("<?xml version=\"1.0\"?>\n<lib version=\"3\" count=\"2\">\n  <ad id=\"7\" image=\"a.png\" url=\"http://x.com/a\" />\n  <ad id=\"8\" image=\"b.png\" url=\"http://x.com/b\" />\n</lib>");
         Assert.Equal(3, parsed.Length);
         Assert.Equal(new object[] { "3", "2", "7", "http://x.com/a", "8", "b.png" }, new[] { parsed[0]["version"], parsed[0]["count"], parsed[1]["id"], parsed[1]["url"], parsed[2]["id"], parsed[2]["image"] });
+        var closed = System.Threading.Tasks.Task.Run(() => new XMLParser().ParseString("<lib>\n  <ad id=\"7\"></ad>\n  <ad id=\"8\" />\n</lib>"));
+        Assert.True(closed.Wait(5000), "an ad with its own closing tag ends the parse");
+        Assert.Equal(new object[] { "7", "8" }, closed.Result.Skip(1).Select(ad => ad["id"]).ToArray());
         var empty = new XMLParser().ParseString("<lib version=\"3\"></lib>");
         Assert.Single(empty);
         Assert.Equal("3", empty[0]["version"]);
@@ -500,12 +520,13 @@ public class PartsTests
     [Fact]
     public void Job18_Scene_CursorFpsAnimationStarsExplosionKeep()
     {
-        framespersecond fps = null;
+        framespersecond fps = null, shown = null;
         Animation animation = null;
         Host.LoadScene("scene001", () =>
         {
             Make("cursor", typeof(CursorDisplay));
             fps = Add<framespersecond>("fps");
+            shown = Add<framespersecond>("fpsShown", typeof(GUIText));
             animation = Make("wave", Vector3.zero, Make("delay", typeof(AnimationDelay)).transform, typeof(Animation)).GetComponent<Animation>();
             animation.AddClip(new AnimationClip(), "wave");
             var burst = Add<GameOverStarBurst>("burst");
@@ -522,6 +543,7 @@ public class PartsTests
         Assert.All(animation.Cast<AnimationState>(), s => Assert.Equal(0.001f, s.speed));
         Near(V(1, 2, 3), GameObject.Find("sparkle(Clone)").transform.position);
         Host.Run(3.5f);
+        Assert.Equal(60f, float.Parse(shown.guiText.text), 2);
         Assert.All(animation.Cast<AnimationState>(), s => Assert.Equal(1f, s.speed));
         Assert.NotNull(GameObject.Find("explosion"));
         Assert.Single(All("sparkle(Clone)"));

@@ -232,7 +232,7 @@ using UnityEngine;
 							{
 
 								case GCACHIEVEMENTS.COMPLETE_ZONE_1:
-									Debug.Log(new StringBuilder().Append(new StringBuilder().Append(new StringBuilder().Append("local_").Append(GetAchievementName(GCACHIEVEMENTS.COMPLETE_ZONE_1)).ToString()).Append(" ").Append(PlayerPrefs.GetFloat(GetAchievementName(GCACHIEVEMENTS.COMPLETE_ZONE_1), 0f))
+									Debug.Log(new StringBuilder().Append(new StringBuilder().Append(new StringBuilder().Append("local_").Append(GetAchievementName(GCACHIEVEMENTS.COMPLETE_ZONE_1)).ToString()).Append(" ").Append(PlayerPrefs.GetFloat(new StringBuilder().Append("local_").Append(GetAchievementName(GCACHIEVEMENTS.COMPLETE_ZONE_1)).ToString(), 0f))
 										.ToString()).ToString());
 									if (!(PlayerPrefs.GetFloat(new StringBuilder().Append("local_").Append(GetAchievementName(GCACHIEVEMENTS.COMPLETE_ZONE_1)).ToString(), 0f) < 100f))
 									{

@@ -77,7 +77,7 @@ public class BlobController : MonoBehaviour
 
             foreach(string group in groups)
             {
-                if(group == done)
+                if(group == done || group == ""+tri3+"_"+tri2)
                     found = true;
             }
             if(!found)
@@ -91,7 +91,7 @@ public class BlobController : MonoBehaviour
 
             foreach(string group in groups)
             {
-                if(group == done)
+                if(group == done || group == ""+tri4+"_"+tri3)
                     found = true;
             }
             if(!found)
@@ -105,7 +105,7 @@ public class BlobController : MonoBehaviour
 
             foreach(string group in groups)
             {
-                if(group == done)
+                if(group == done || group == ""+tri2+"_"+tri4)
                     found = true;
             }
             if(!found)

@@ -495,16 +495,16 @@ public class BlockManager : MonoBehaviour
 			{
 				this.blocks.RemoveAt(j);
 			}
-			if (this.checkForWin && Time.time - this.checkForWinTime > 0.8f)
+		}
+		if (this.checkForWin && Time.time - this.checkForWinTime > 0.8f)
+		{
+			if (!allSleeping && Time.time - this.checkForWinTime > 4f)
 			{
-				if (!allSleeping && Time.time - this.checkForWinTime > 4f)
-				{
-					allSleeping = true;
-				}
-				if (this.checkForWin && allSleeping && !this.levelComplete)
-				{
-					this.winLevel();
-				}
+				allSleeping = true;
+			}
+			if (this.checkForWin && allSleeping && !this.levelComplete)
+			{
+				this.winLevel();
 			}
 		}
 	}

@@ -10,6 +10,7 @@ public class ExitButton : RollOverButton
 		if(isUsed==false)
 		{
 			base.doAction();
+			isUsed = true;
 			Application.Quit();
 		}
 	}

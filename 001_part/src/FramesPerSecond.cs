@@ -37,7 +37,7 @@ public class framespersecond : MonoBehaviour
 				return;
 			}
 		}
-		this.guiText.text = string.Empty;
+		this.guiText.text = string.Empty + this.accum / (float)this.frames;
 		this.timeleft = this.updateInterval;
 		this.accum = (float)0;
 		this.frames = 0;

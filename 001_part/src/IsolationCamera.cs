@@ -10,6 +10,7 @@ public class IsolationCamera : MonoBehaviour {
     public IsolationCamera() { this.isolationBin = new HashArray(); }
 
     public virtual void Start() {
+        if (targetTransform != null) return; // started already by isoCamera()
         layerMask = 12;
         if (targetCamera == null) {
             findMainCamera();
@@ -102,7 +103,9 @@ public class IsolationCamera : MonoBehaviour {
         GameObject isoCamG = GameObject.Find("_IsolationCamera");
         if (isoCamG == null) {
             isoCamG = new GameObject("_IsolationCamera");
-            isoCamG.AddComponent(typeof(IsolationCamera));
+            IsolationCamera created = isoCamG.AddComponent(typeof(IsolationCamera)) as IsolationCamera;
+            created.isolationCamera = isoCamG.AddComponent(typeof(Camera)) as Camera;
+            created.Start();
         }
         IsolationCamera isoc = isoCamG.GetComponent(typeof(IsolationCamera)) as IsolationCamera;
         if (isoc == null) isoc = isoCamG.AddComponent(typeof(IsolationCamera)) as IsolationCamera;

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 [System.Serializable]
@@ -5,6 +6,7 @@ public class IsolationObject {
     public GameObject target;
     public int isolationLayer;
     public int formerLayerMask;
+    public Hashtable formerLayers = new Hashtable();
     public virtual void isolate(GameObject _target, int _isolationLayer) {
         target = _target;
         isolationLayer = _isolationLayer;
@@ -12,6 +14,7 @@ public class IsolationObject {
         Component[] rs = target.GetComponentsInChildren(typeof(Renderer), true);
         foreach (Renderer r in rs) {
             GameObject ago = r.gameObject;
+            formerLayers[ago] = ago.layer;
             ago.layer = isolationLayer;
         }
     }
@@ -20,7 +23,7 @@ public class IsolationObject {
             Component[] rs = target.GetComponentsInChildren(typeof(Renderer), true);
             foreach (Renderer r in rs) {
                 GameObject ago = r.gameObject;
-                ago.layer = formerLayerMask;
+                ago.layer = formerLayers.ContainsKey(ago) ? (int)formerLayers[ago] : formerLayerMask;
             }
         }
     }

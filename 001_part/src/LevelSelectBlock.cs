@@ -293,7 +293,8 @@ public class LevelSelectBlock : BlockBase
 		if ( !activated ) {
 			print ( "set him on" );
 			setOn ();
-			if ( isComplete >= 0 ) {
+			if ( isComplete >= 0 && !blockManager.levelSelected ) {
+				blockManager.levelSelected = true;
 				loadMyLevel ();
 			}
 		}
@@ -315,7 +316,7 @@ public class LevelSelectBlock : BlockBase
 		if ( activated ) {
 			Debug.Log ( "end touch here" );
 			if ( isComplete >= 0 ) {
-				loadMyLevel ();
+				if ( !blockManager.levelSelected ) loadMyLevel ();
 			} else {
 				setOff ();
 			}

@@ -181,7 +181,7 @@ public class MonsterBlocks : MonoBehaviour
 			}
 			if (this.levelSettings.useMainSceneRayCast)
 			{
-				this.mainRayCastManager = (RayCastManager)cameraObject.AddComponent("RayCastManager");
+				this.mainRayCastManager = (RayCastManager)this.mainCamera.gameObject.AddComponent("RayCastManager");
 				this.mainRayCastManager.layerMask = 1;
 				this.useSceneRayCast = true;
 			}

@@ -62,7 +62,9 @@ using UnityEngine;
                 int tempIndex = 0;
                 for(int i=0;i<tempCount;i++){
                     Projectile proj = balls.Get(tempIndex) as Projectile;
-                    if(proj.transform.position.y < -10){
+                    if(proj == null){
+                        balls.RemoveAt(tempIndex);
+                    }else if(proj.transform.position.y < -10){
                         balls.RemoveAt(tempIndex);
                         proj.forceDestroy();
                     }else{

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-//Gathers this frame's touches: the device's, and the left mouse button as finger 0.
+//Gathers this frame's touches: the device's, or without them the left mouse button as finger 0 (a device also reports its touches as the mouse).
 [System.Serializable]
 public class ProxyTouchManager
 {
@@ -48,7 +48,7 @@ public class ProxyTouchManager
         {
             mousePhase = (mousePosition == lastMousePosition) ? ProxyTouchPhase.Stationary : ProxyTouchPhase.Moved;
         }
-        if (mousePhase != ProxyTouchPhase.Null)
+        if (mousePhase != ProxyTouchPhase.Null && list.Count == 0)
         {
             ProxyTouch pt = new ProxyTouch();
             pt.fingerId = 0;

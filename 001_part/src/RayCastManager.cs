@@ -19,6 +19,12 @@ public class RayCastManager : MonoBehaviour
             SwipeObject swipe = swipes[touch.fingerId] as SwipeObject;
             if (touch.phase == ProxyTouchPhase.Began)
             {
+                if (swipe != null)
+                {
+                    swipe.cancelTouch(touch);
+                    swipes.Remove(touch.fingerId);
+                    Destroy(swipe);
+                }
                 GameObject target = touchTarget(touch);
                 if (target != null)
                 {

@@ -38,7 +38,7 @@ public class Shelf : MonoBehaviour
         {
             GameObject theBlock = (GameObject) UnityEngine.Object.Instantiate(block);
             theBlock.transform.parent = transform;
-            float width = UnityEngine.Random.Range(minPlat,drawWidth-current-minPlat-minHoleWidth);
+            float width = UnityEngine.Random.Range(minPlat,Mathf.Max(minPlat,drawWidth-current-minPlat-minHoleWidth));
 
             if (current + width > drawWidth)
             {

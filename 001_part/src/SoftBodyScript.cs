@@ -63,6 +63,7 @@ public class SoftBodyScript : MonoBehaviour
 				ballList.Add(newBall);
 			}
 		}
+		Destroy(ballObject);
 
 		for (int v = 0; v < tris.Length; v += 3)
 		{
@@ -75,7 +76,7 @@ public class SoftBodyScript : MonoBehaviour
 
 			foreach (object existsGroup in groups)
 			{
-				if (object.Equals(existsGroup, done))
+				if (object.Equals(existsGroup, done) || object.Equals(existsGroup, "" + d + "_" + c))
 				{
 					found = true;
 				}
@@ -91,7 +92,7 @@ public class SoftBodyScript : MonoBehaviour
 
 			foreach (object existsGroup2 in groups)
 			{
-				if (object.Equals(existsGroup2, done))
+				if (object.Equals(existsGroup2, done) || object.Equals(existsGroup2, "" + e + "_" + d))
 				{
 					found = true;
 				}
@@ -108,7 +109,7 @@ public class SoftBodyScript : MonoBehaviour
 
 			foreach (object existsGroup3 in groups)
 			{
-				if (object.Equals(existsGroup3, done))
+				if (object.Equals(existsGroup3, done) || object.Equals(existsGroup3, "" + c + "_" + e))
 				{
 					found = true;
 				}

@@ -149,6 +149,7 @@ public class ThumbSlider : InteractiveGameObject
 		moveAmount = (moveAmount<0)?-moveAmount:moveAmount;
 		if(rotationTarget != null)
 		{
+			isSliding = true;
 			iTween.MoveTo(rotationTarget.gameObject, (new Hashtable(){{"x",0-mover*slideItemDist},{"time",moveAmount/22}}));
 		}else{
 			Debug.Log("rotation Target "+rotationTarget);
@@ -175,6 +176,7 @@ public class ThumbSlider : InteractiveGameObject
 				float moveAmount = -rotationTarget.position.x - (newSlideItem)*slideItemDist;
 				moveAmount = (moveAmount<0)?-moveAmount:moveAmount;
 				
+				isSliding = true;
 				iTween.MoveTo(rotationTarget.gameObject, (new Hashtable(){{"x",0-newSlideItem*slideItemDist},{"time",moveAmount/16}}));
 				
 			return;
@@ -237,7 +239,7 @@ public class ThumbSlider : InteractiveGameObject
 	{
 		float dragDelta = -dragX + io.evt.position.x;
 		float currentRotation;
-		float iw = Screen.width/Screen.height;
+		float iw = (float)Screen.width/Screen.height;
 		if(useLimit)
 		{
 			

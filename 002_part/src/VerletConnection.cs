@@ -28,7 +28,7 @@ public class VerletConnection
 			_minDistance = Mathf.Sqrt((point2.x - point1.x)*(point2.x - point1.x)+(point2.y - point1.y)*(point2.y - point1.y));
 		}
 		
-		if(maxD >= minD)
+		if(maxD >= _minDistance)
 		{
 			_maxDistance = maxD;
 		}
@@ -54,7 +54,7 @@ public class VerletConnection
 			_minDistance = Mathf.Sqrt((_point2.x - _point1.x)*(_point2.x - _point1.x)+(_point2.y - _point1.y)*(_point2.y - _point1.y));
 		}
 		
-		if(maxD >= minD)
+		if(maxD >= _minDistance)
 		{
 			_maxDistance = maxD;
 		}
@@ -73,7 +73,14 @@ public class VerletConnection
 	public bool keepAngle
 	{
 		get { return _keepAngle; }	
-		set { _keepAngle = value; }	
+		set
+		{
+			_keepAngle = value;
+			if(_keepAngle)
+			{
+				_angle = Mathf.Atan2(_point2.y - _point1.y,_point2.x - _point1.x);
+			}
+		}	
 	}
 	
 	public void update()

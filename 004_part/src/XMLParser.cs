@@ -52,8 +52,8 @@ public class XMLParser
 					attributesStart = start + 2 + aElementName.Length;
 					attributesLength = end - attributesStart;
 					text = aXMLString.Substring(attributesStart, attributesLength);
-					text = text.Trim();
-					pairs = text.Split(' ');
+					text = text.Trim().TrimEnd('/');
+					pairs = text.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 					int index = 0;
 					while (index < pairs.Length)
 					{
@@ -79,7 +79,7 @@ public class XMLParser
 		int start;
 		int end;
 		start = aXMLString.IndexOf("<ad ");
-		end = aXMLString.IndexOf("/>");
+		end = aXMLString.IndexOf(">");
 		if (start > -1)
 		{
 			if (end > start)
@@ -87,7 +87,11 @@ public class XMLParser
 				int rest;
 				checked
 				{
-					rest = end + 2;
+					rest = end + 1;
+					if (aXMLString[end - 1] != '/')
+					{
+						rest = aXMLString.IndexOf("</ad>") + 5;
+					}
 					aXMLString = aXMLString.Substring(rest);
 				}
 			}

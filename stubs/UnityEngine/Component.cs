@@ -10,7 +10,8 @@ namespace UnityEngine
         internal bool awoken;
 
         public GameObject gameObject { get { return go; } }
-        public Transform transform { get { return go.transform; } }
+        // As in Unity, a destroyed component's transform can't be reached.
+        public Transform transform { get { if (destroyed) throw new NullReferenceException(GetType().Name + " was destroyed"); return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
         public Rigidbody rigidbody { get { return go.rigidbody; } }
