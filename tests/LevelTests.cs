@@ -67,7 +67,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void Job01_Boot_SetsUpTheEnvironmentThenGoesToTheFirstScreen()
+    public void Boot_SetsUpTheEnvironmentThenGoesToTheFirstScreen()
     {
         Screen.orientation = ScreenOrientation.Portrait;
         Host.LoadScene("MainPersistent", () => LevelScene.Make("_Main", Vector3.zero, null, typeof(MainPersistent)));
@@ -96,7 +96,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void Job02_LevelStartUp_LoadsTheProxiesPrefabsAndStartsTheLevel()
+    public void LevelStartUp_LoadsTheProxiesPrefabsAndStartsTheLevel()
     {
         LevelScene.Load();
         Host.Run(0.5f);
@@ -156,7 +156,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void Job03_Shooting_AClickLaunchesABallFromTheMainCameraAndCountsIt()
+    public void Shooting_AClickLaunchesABallFromTheMainCameraAndCountsIt()
     {
         LevelScene.Load();
         Host.Run(1.5f);
@@ -244,7 +244,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void Job04_BallHits_TheBombBlockExplodesAndPushesTheOtherBlocks()
+    public void BallHits_TheBombBlockExplodesAndPushesTheOtherBlocks()
     {
         LevelScene.Load();
         Host.Run(1.5f);
@@ -347,7 +347,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void Job05_LevelScoring_KnockingOffEveryMonsterWinsTheLevelWithItsStars()
+    public void LevelScoring_KnockingOffEveryMonsterWinsTheLevelWithItsStars()
     {
         Play(0, 0, 1, 0);
         InGameBookController book = LevelScene.book;

@@ -88,7 +88,7 @@ public class MenuTests : IDisposable
     }
 
     [Fact]
-    public void Job06_LevelSelect_ShowsProgressAndATouchLoadsTheLevel()
+    public void LevelSelect_ShowsProgressAndATouchLoadsTheLevel()
     {
         PlayerPrefs.SetInt("World1_level1_stars", 2);
         LevelSelectBlock[] blocks = SelectScene(1, 2, 3);
@@ -161,7 +161,7 @@ public class MenuTests : IDisposable
     }
 
     [Fact]
-    public void Job07_WorldNavigation_UnlocksBySlidesToAndLoadsTheWorld()
+    public void WorldNavigation_UnlocksBySlidesToAndLoadsTheWorld()
     {
         NavigationBlock[] worlds = NavScene();
         Assert.False(worlds[0].rigidbody.isKinematic);
@@ -210,7 +210,7 @@ public class MenuTests : IDisposable
     }
 
     [Fact]
-    public void Job08_Achievements_ReportKeepsProgressAndShowsIt()
+    public void Achievements_ReportKeepsProgressAndShowsIt()
     {
         LevelScene.Load();
         Host.Run(1.5f);
@@ -330,7 +330,7 @@ public class MenuTests : IDisposable
     }
 
     [Fact]
-    public void Job09_Buttons_ATouchRollsOverAndTheReleaseActs()
+    public void Buttons_ATouchRollsOverAndTheReleaseActs()
     {
         GoSceneButton button = null;
         Level(s =>
@@ -483,7 +483,7 @@ public class MenuTests : IDisposable
     }
 
     [Fact]
-    public void Job10_Help_IsolatesMonstersThenHomeworkWithTheShooterOff()
+    public void Help_IsolatesMonstersThenHomeworkWithTheShooterOff()
     {
         HelpButton help = HelpScene();
         GameObject[] messages = { GameObject.Find("message1"), GameObject.Find("message2") };

@@ -65,7 +65,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void Job11_View_SliderTurnsViewByDragAndKeys()
+    public void View_SliderTurnsViewByDragAndKeys()
     {
         var slider = Slider(false);
         Drag(slider, 500, 756); // 256 px at 520 degrees per 1024 px, times the 4:3 screen
@@ -79,7 +79,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void Job11_View_RotationLimitClampsDragAndKeys()
+    public void View_RotationLimitClampsDragAndKeys()
     {
         var slider = Slider(true);
         Drag(slider, 500, 756); // 256 px at 2 x 10 degrees per 1024 px, times the 4:3 screen
@@ -93,7 +93,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void Job11_View_SkyMaterialsParallaxAndModelsMove()
+    public void View_SkyMaterialsParallaxAndModelsMove()
     {
         SkyCamera sky = null;
         ParalaxObject paralax = null;
@@ -144,7 +144,7 @@ public class PartsTests
     static bool Shows(Mesh mesh, int quad, Vector2[] uvs) => Same(mesh.uv.Skip(quad * 4).Take(4), uvs);
 
     [Fact]
-    public void Job12_MonsterFaces_AtlasFaceMeshHitAndGunSide()
+    public void MonsterFaces_AtlasFaceMeshHitAndGunSide()
     {
         LevelScene.Load();
         Host.Step();
@@ -202,7 +202,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void Job13_DropGame_ShelvesViewFollowsTopTriggerEnds()
+    public void DropGame_ShelvesViewFollowsTopTriggerEnds()
     {
         var engine = Drop();
         Assert.Equal(1, GameObject.Find("listener").GetComponent<ReadyListener>().ready);
@@ -217,7 +217,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void Job13_DropGame_TopShelfRecycledOnlyBallEnds()
+    public void DropGame_TopShelfRecycledOnlyBallEnds()
     {
         var engine = Drop();
         var top = GameObject.Find("shelf(Clone)");
@@ -279,7 +279,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void Job14_DeathZone_OrbitShootWinAndGuiButtons()
+    public void DeathZone_OrbitShootWinAndGuiButtons()
     {
         var zone = Zone("zone0", 0);
         Assert.Equal("all blocks except panda", Mode());
@@ -308,7 +308,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void Job14_DeathZone_ModesWrapAndShake()
+    public void DeathZone_ModesWrapAndShake()
     {
         Assert.Equal("game over", Fall(Zone("zone1", 1), "panda"));
         var zone = Zone("zone1", 2);
@@ -358,7 +358,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void Job15_SoftBodies_BlobJointsBallsMeshFollows()
+    public void SoftBodies_BlobJointsBallsMeshFollows()
     {
         BlobController blob = null;
         Host.LoadScene("blob", () =>
@@ -378,7 +378,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void Job15_SoftBodies_SoftBodyHingesBallsMeshFollows()
+    public void SoftBodies_SoftBodyHingesBallsMeshFollows()
     {
         SoftBodyScript body = null;
         Host.LoadScene("softbody", () =>
@@ -396,7 +396,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void Job16_Verlet_PointsMoveConnectionsPullGameObjectsFollow()
+    public void Verlet_PointsMoveConnectionsPullGameObjectsFollow()
     {
         var moving = new VerletPoint(0, 0);
         moving.x = 1;
@@ -421,7 +421,7 @@ public class PartsTests
     static float Distance(VerletPoint a, VerletPoint b) => Mathf.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
 
     [Fact]
-    public void Job16_Verlet_FixedPointCloseNegativeMinAndKeptAngle()
+    public void Verlet_FixedPointCloseNegativeMinAndKeptAngle()
     {
         var pin = new VerletPoint(0, 0) { mobileX = false, mobileY = false };
         var free = new VerletPoint(4, 0);
@@ -458,7 +458,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void Job17_AdXml_LibAttributesThenEachAd()
+    public void AdXml_LibAttributesThenEachAd()
     {
         var parsed = new XMLParser().ParseString("<?xml version=\"1.0\"?>\n<lib version=\"3\" count=\"2\">\n  <ad id=\"7\" image=\"a.png\" url=\"http://x.com/a\" />\n  <ad id=\"8\" image=\"b.png\" url=\"http://x.com/b\" />\n</lib>");
         Assert.Equal(3, parsed.Length);
@@ -472,7 +472,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void Job18_ExitCheck_IOrEscapeFinalSplashThenQuit()
+    public void ExitCheck_IOrEscapeFinalSplashThenQuit()
     {
         foreach (var key in new[] { KeyCode.I, KeyCode.Escape })
         {
@@ -492,7 +492,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void Job18_Music_ResumesWherePausedCountingAskRROver12()
+    public void Music_ResumesWherePausedCountingAskRROver12()
     {
         AudioSource music = null, hwMusic = null;
         Host.LoadScene("scene001", () =>
@@ -518,7 +518,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void Job18_Scene_CursorFpsAnimationStarsExplosionKeep()
+    public void Scene_CursorFpsAnimationStarsExplosionKeep()
     {
         framespersecond fps = null, shown = null;
         Animation animation = null;
@@ -559,7 +559,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void Job18_Setup_CollidersSoundsAlertAndClick()
+    public void Setup_CollidersSoundsAlertAndClick()
     {
         GameObject block = null, meshes = null;
         SoundDescription voice = null;
