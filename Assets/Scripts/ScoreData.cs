@@ -30,142 +30,125 @@ public class ScoreData : MonoBehaviour
 
 	public virtual int getLockLimit (int zone)
 	{
-		int num = 0;
-		int num2 = zone;
-		if (num2 == 1)
+		int limit = 0;
+		if (zone == 1)
 		{
-			num = 0;
+			limit = 0;
 		}
 		else
 		{
-			if (num2 == 2)
+			if (zone == 2)
 			{
-				num = 50;
+				limit = 50;
 			}
 			else
 			{
-				if (num2 == 3)
+				if (zone == 3)
 				{
-					num = 105;
+					limit = 105;
 				}
 				else
 				{
-					if (num2 == 4)
+					if (zone == 4)
 					{
-						num = 120;
+						limit = 120;
 					}
 				}
 			}
 		}
-		return num;
+		return limit;
 	}
 
 	public virtual int getTotalStars ()
 	{
-		int num = 0;
+		int totalStars = 0;
 		int i = 1;
 		Component[] componentsInChildren = gameObject.GetComponentsInChildren (typeof(LevelNames));
-		Component[]	components = componentsInChildren;
-		for (int index = 0; index < components.Length; index = unchecked(index + 1))
+		for (int index = 0; index < componentsInChildren.Length; index++)
 		{
-			LevelNames levelNames = components[index] as LevelNames;
 			if (i < 6)
 			{
-				string[] array = levelNames.levelNames;
-				int num2 = 0;
-				for (int num3 = 1; num3 <= 20; num3 = unchecked(num3 + 1))
+				for (int level = 1; level <= 20; level++)
 				{
-					int num4 = num3;
-					string text = "World" + i + "_level" + num4;
-					int num5 = PlayerPrefs.GetInt (text + "_stars", 0);
-					num = unchecked(num + num5);
+					string key = "World" + i + "_level" + level;
+					int stars = PlayerPrefs.GetInt (key + "_stars", 0);
+					totalStars += stars;
 				}
-				i = unchecked(i + 1);
+				i++;
 			}
 		}
-		Debug.Log ("total stars :" + num);
-		return num;
+		Debug.Log ("total stars :" + totalStars);
+		return totalStars;
 	}
 
 	public virtual int getZoneCompletionStatus (int zone)
 	{
-		bool flag = true;
-		float num = 0;
-		float num2 = 0;
+		float countedLevels = 0;
+		float levelCount = 0;
 		Component[] componentsInChildren = gameObject.GetComponentsInChildren (typeof(LevelNames));
-		Component[]	components = componentsInChildren;
-		for (int index = 0; index < components.Length; index = unchecked(index + 1))
+		for (int index = 0; index < componentsInChildren.Length; index++)
 		{
-			LevelNames levelNames = components[index] as LevelNames;
+			LevelNames levelNames = componentsInChildren[index] as LevelNames;
 			if (levelNames.gameObject.name == string.Empty + zone)
 			{
-				string[] array = levelNames.levelNames;
-				for (int num3 = 1; num3 <= bonusLevelLimit; num3 = unchecked(num3 + 1))
+				for (int level = 1; level <= bonusLevelLimit; level++)
 				{
-					int num4 = num3;
-					string text = "World" + zone + "_level" + num4;
-					int num5 = PlayerPrefs.GetInt (text + "_stars", 0);
-					if (num5 > 0)
+					string key = "World" + zone + "_level" + level;
+					int stars = PlayerPrefs.GetInt (key + "_stars", 0);
+					if (stars > 0)
 					{
-						num++;
+						countedLevels++;
 					}
-					num2 += 1;
+					levelCount += 1;
 				}
 			}
 		}
-		return checked((int)(100 * (num / num2)));
+		return checked((int)(100 * (countedLevels / levelCount)));
 	}
 
 	public virtual int getZoneCompletionStatusStars (int zone)
 	{
-		bool flag = true;
-		float num = 0;
-		float num2 = 0;
+		float countedLevels = 0;
+		float levelCount = 0;
 		Component[] componentsInChildren = gameObject.GetComponentsInChildren (typeof(LevelNames));
-		Component[]	components = componentsInChildren;
-		for (int index = 0; index < components.Length; index = unchecked(index + 1))
+		for (int index = 0; index < componentsInChildren.Length; index++)
 		{
-			LevelNames levelNames = components[index] as LevelNames;
+			LevelNames levelNames = componentsInChildren[index] as LevelNames;
 			if (levelNames.gameObject.name == string.Empty + zone)
 			{
-				string[] array = levelNames.levelNames;
-				for (int num3 = 1; num3 <= bonusLevelLimit; num3 = unchecked(num3 + 1))
+				for (int level = 1; level <= bonusLevelLimit; level++)
 				{
-					int num4 = num3;
-					string text = "World" + zone + "_level" + num4;
-					int num5 = PlayerPrefs.GetInt (text + "_stars", 0);
-					if (num5 >= 3)
+					string key = "World" + zone + "_level" + level;
+					int stars = PlayerPrefs.GetInt (key + "_stars", 0);
+					if (stars >= 3)
 					{
-						num++;
+						countedLevels++;
 					}
-					num2 += 1;
+					levelCount += 1;
 				}
 			}
 		}
-		return checked((int)(100 * (num / num2)));
+		return checked((int)(100 * (countedLevels / levelCount)));
 	}
 
 	public virtual int getZoneStars (int zone)
 	{
-		int num = 0;
+		int zoneStars = 0;
 		Component[] componentsInChildren = gameObject.GetComponentsInChildren (typeof(LevelNames));
-		Component[]	components = componentsInChildren;
-		for (int index = 0; index < components.Length; index = unchecked(index + 1))
+		for (int index = 0; index < componentsInChildren.Length; index++)
 		{
-			LevelNames levelNames = components[index] as LevelNames;
+			LevelNames levelNames = componentsInChildren[index] as LevelNames;
 			if (levelNames.gameObject.name == string.Empty + zone)
 			{
-				string[] array = levelNames.levelNames;
-				for (int num2 = 1; num2 <= bonusLevelLimit; num2 = unchecked(num2 + 1))
+				for (int level = 1; level <= bonusLevelLimit; level++)
 				{
-					int num3 = num2;
-					string text = "World" + zone + "_level" + num3;
-					int num4 = PlayerPrefs.GetInt (text + "_stars", 0);
-					num = unchecked(num + num4);
+					string key = "World" + zone + "_level" + level;
+					int stars = PlayerPrefs.GetInt (key + "_stars", 0);
+					zoneStars += stars;
 				}
 			}
 		}
-		return num;
+		return zoneStars;
 	}
 
 	public virtual int wipeAllStars ()
@@ -173,59 +156,52 @@ public class ScoreData : MonoBehaviour
 		int num = 0;
 		int i = 1;
 		Component[] componentsInChildren = gameObject.GetComponentsInChildren (typeof(LevelNames));
-		Component[]	components = componentsInChildren;
-		for (int index = 0; index < components.Length; index = unchecked(index + 1))
+		for (int index = 0; index < componentsInChildren.Length; index++)
 		{
-			LevelNames levelNames = components[index] as LevelNames;
-			string[] array = levelNames.levelNames;
-			int num2 = 0;
-			for (int num3 = 1; num3 <= 20; num3 = unchecked(num3 + 1))
+			for (int level = 1; level <= 20; level++)
 			{
-				int num4 = num3;
-				string text = "World" + i + "_level" + num4;
-				PlayerPrefs.SetInt (text + "_stars", 0);
-				if (num4 != 1)
+				string key = "World" + i + "_level" + level;
+				PlayerPrefs.SetInt (key + "_stars", 0);
+				if (level != 1)
 				{
-					PlayerPrefs.SetInt (text + "_locked", 1);
+					PlayerPrefs.SetInt (key + "_locked", 1);
 				}
 			}
-			i = unchecked(i + 1);
+			i++;
 		}
 		return num;
 	}
 
 	public virtual string getCurrentLevelDefinition ()
 	{
-		GameObject gameObject = GameObject.Find ("_LevelNames");
-		string text = Application.loadedLevelName;
-		string text2 = null;
-		bool flag = false;
-		string text3 = "World1_level";
-		int num = 1;
-		string text4 = "navigation_MAC";
-		if (gameObject != null)
+		GameObject levelNamesRoot = GameObject.Find ("_LevelNames");
+		string sceneName = Application.loadedLevelName;
+		string levelName = null;
+		string levelPrefix = "World1_level";
+		int level = 1;
+		string definition = "navigation_MAC";
+		if (levelNamesRoot != null)
 		{
-			Component[] componentsInChildren = gameObject.GetComponentsInChildren (typeof(LevelNames));
-			Component[] components = componentsInChildren;
-			for (int index = 0; index < components.Length; index = unchecked(index + 1))
+			Component[] componentsInChildren = levelNamesRoot.GetComponentsInChildren (typeof(LevelNames));
+			for (int index = 0; index < componentsInChildren.Length; index++)
 			{
-				LevelNames levelNames = components[index] as LevelNames;
-				string[] array = levelNames.levelNames;
-				num = 1;
-				text3 = "World" + levelNames.gameObject.name + "_level";
-				int num3 = 0;
-				for (int count = array.Length; num3 < count; num3 = unchecked(num3 + 1))
+				LevelNames levelNames = componentsInChildren[index] as LevelNames;
+				string[] sceneNames = levelNames.levelNames;
+				level = 1;
+				levelPrefix = "World" + levelNames.gameObject.name + "_level";
+				int i = 0;
+				for (int count = sceneNames.Length; i < count; i++)
 				{
-					text2 = array[num3];
-					if (text2 == text)
+					levelName = sceneNames[i];
+					if (levelName == sceneName)
 					{
-						text4 = text3 + num;
+						definition = levelPrefix + level;
 					}
-					num = unchecked(num + 1);
+					level++;
 				}
 			}
 		}
-		return text4;
+		return definition;
 	}
 
 	public virtual void  Main ()
