@@ -46,11 +46,10 @@ public class ToggleAnimationSwitch : MonsterSwitch
 	public virtual void  toggleAnimations ()
 	{
 		gatherAnimations ();
-		int num = animations.Length;
-		int num2 = 0;
-		for (int num3 = 0; num3 < num; num3 = unchecked(num3 + 1))
+		int count = animations.Length;
+		for (int i = 0; i < count; i++)
 		{
-			Animation animation = animations[num3];
+			Animation animation = animations[i];
 			if (!animation.isPlaying)
 			{
 				animation.Play ();
@@ -66,7 +65,7 @@ public class ToggleAnimationSwitch : MonsterSwitch
 				}
 				else
 				{
-					animationState.speed = (float)0;
+					animationState.speed = 0f;
 				}
 			}
 		}
