@@ -41,7 +41,7 @@ using UnityEngine;
 				if (UnityEngine.GameObject.Find("AchievmentDisplay") == null)
 				{
 					GameObject baseObje = new GameObject("AchievmentDisplay");
-					defaultHandler = (AchievementHandler)(UnityEngine.Object)baseObje.AddComponent(typeof(AchievementHandler));
+					defaultHandler = (AchievementHandler)baseObje.AddComponent(typeof(AchievementHandler));
 				}
 				else
 				{
@@ -151,7 +151,7 @@ using UnityEngine;
 			showHash.Add("time", 0.6f);
 			showHash.Add("easetype", "easeOutCubic");
 			iTween.MoveTo(gameObject, showHash);
-			GameObject newObject = (GameObject)(UnityEngine.Object)Instantiate(particle, new Vector3(-2, -8, 2), Quaternion.identity);
+			GameObject newObject = (GameObject)Instantiate(particle, new Vector3(-2, -8, 2), Quaternion.identity);
 			newObject.layer = gameObject.layer;
 			Invoke("removeAchievement", 3f);
 		}
@@ -270,7 +270,6 @@ using UnityEngine;
 
 		public virtual bool isAchieved(GCACHIEVEMENTS ach)
 		{
-			string ach2 = GetAchievementName(ach);
 			Debug.Log(new StringBuilder().Append("display achievement ").Append(PlayerPrefs.GetFloat(new StringBuilder().Append("local_").Append(GetAchievementName(ach)).ToString(), 0f))
 				.ToString());
 			return (PlayerPrefs.GetFloat(new StringBuilder().Append("local_").Append(GetAchievementName(ach)).ToString(), 0f) < 100f ? 0 : 1) != 0;
@@ -356,14 +355,14 @@ using UnityEngine;
 
 		public virtual string getPassDescription(GCACHIEVEMENTS ach)
 		{
-			string ach2 = GetAchievementName(ach);
-			return GetAchievementDescription(ach2);
+			string achievementName = GetAchievementName(ach);
+			return GetAchievementDescription(achievementName);
 		}
 
 		public virtual string getNotPassDescription(GCACHIEVEMENTS ach)
 		{
-			string ach2 = GetAchievementName(ach);
-			return GetNoAchievementDescription(ach2);
+			string achievementName = GetAchievementName(ach);
+			return GetNoAchievementDescription(achievementName);
 		}
 
 		public virtual string GetAchievementDescription(string ach)

@@ -26,8 +26,8 @@ using UnityEngine;
 			}
 			prefName += "_MAC";
 			Debug.Log("start interface load");
-			GameObject obj = (GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)Resources.Load(prefName));
-			obj.transform.parent = transform;
+			GameObject interfaceObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(prefName));
+			interfaceObject.transform.parent = transform;
 			NotificationCenter.DefaultCenter().PostNotification((UnityEngine.Object)gameObject, "OnResourceLoaded", "interface");
 		}
 
