@@ -64,7 +64,7 @@ public class BlockBase : MonoBehaviour
 	public virtual void  OnCollisionEnter ( Collision collision  ){
 		if ( collision.relativeVelocity.magnitude > 2 ) {
 			int groupId = Random.Range ( 0 , hitSoundGroup.Length );
-			AudioSource source = hitSoundGroup [groupId] as AudioSource;
+			AudioSource source = hitSoundGroup [groupId];
 			float volume = 1 - ( 16 - collision.relativeVelocity.magnitude ) / 16;
 			if ( volume > 1 ) {
 				volume = 1;
@@ -92,7 +92,7 @@ public class BlockBase : MonoBehaviour
 
 	public virtual void  hitByBall ( ContactPoint contact  ){
 		int groupId = Random.Range ( 0 , hitSoundGroup.Length );
-		AudioSource source = hitSoundGroup [groupId] as AudioSource;
+		AudioSource source = hitSoundGroup [groupId];
 		source.Play ();
 	}
 

@@ -37,9 +37,9 @@ public class framespersecond : MonoBehaviour
 				return;
 			}
 		}
-		this.guiText.text = string.Empty + this.accum / (float)this.frames;
+		this.guiText.text = string.Empty + this.accum / this.frames;
 		this.timeleft = this.updateInterval;
-		this.accum = (float)0;
+		this.accum = 0f;
 		this.frames = 0;
 	}
 
