@@ -68,49 +68,48 @@ public class BlobController : MonoBehaviour
         found = false;
         for(int i =0;i<tri.Length;i+=3)
         {
-            var tri1 = tri[i];
-            var tri2 = tri[i];
-            var tri3 = tri[i+1];
-            var tri4 = tri[i+2];
+            var cornerA = tri[i];
+            var cornerB = tri[i+1];
+            var cornerC = tri[i+2];
 
-            done = ""+tri2+"_"+tri3;
+            done = ""+cornerA+"_"+cornerB;
 
             foreach(string group in groups)
             {
-                if(group == done || group == ""+tri3+"_"+tri2)
+                if(group == done || group == ""+cornerB+"_"+cornerA)
                     found = true;
             }
             if(!found)
             {
-                connectBodys(ballList[tri2], ballList[tri3]);
+                connectBodys(ballList[cornerA], ballList[cornerB]);
                 groups.Add(done);
             }
             
             found = false;
-            done = ""+tri3+"_"+tri4;
+            done = ""+cornerB+"_"+cornerC;
 
             foreach(string group in groups)
             {
-                if(group == done || group == ""+tri4+"_"+tri3)
+                if(group == done || group == ""+cornerC+"_"+cornerB)
                     found = true;
             }
             if(!found)
             {
-                connectBodys(ballList[tri3], ballList[tri4]);
+                connectBodys(ballList[cornerB], ballList[cornerC]);
                 groups.Add(done);
             }
 
             found = false;
-            done = ""+tri4+"_"+tri2;
+            done = ""+cornerC+"_"+cornerA;
 
             foreach(string group in groups)
             {
-                if(group == done || group == ""+tri2+"_"+tri4)
+                if(group == done || group == ""+cornerA+"_"+cornerC)
                     found = true;
             }
             if(!found)
             {
-                connectBodys(ballList[tri4], ballList[tri2]);
+                connectBodys(ballList[cornerC], ballList[cornerA]);
                 groups.Add(done);
             }
             found = false;
@@ -164,7 +163,6 @@ public class BlobController : MonoBehaviour
         print(accel.x+" "+accel.y+" "+accel.z);
         var x = accel.x;
         var y = accel.y;
-        var z = accel.z;
         float maxi = .5f;
         x = (x<=maxi)?x:maxi;
         x = (x>=-maxi)?x:-maxi;
@@ -202,7 +200,6 @@ public class BlobController : MonoBehaviour
         GameObject go = null;
         var position = sideguard.position;
         transform.position = position;
-        float c = 0;
         for(int i=0;i<verts.Length;i++)
         {
             if(ballList.Count > i)
@@ -254,12 +251,12 @@ public class BlobController : MonoBehaviour
         }
         var tri = mesh.triangles;
 
-        for(int i1 =0;i1<tri.Length;i1++)
+        for(int i =0;i<tri.Length;i++)
         {
-            for(int j1=0;j1<temp.Count;j1++)
+            for(int j=0;j<temp.Count;j++)
             {
-                if(tri[i1] == temp[j1])
-                    tri[i1] = channelToRemove[j1];
+                if(tri[i] == temp[j])
+                    tri[i] = channelToRemove[j];
             }
         }
         mesh.triangles = tri;
