@@ -18,14 +18,13 @@ using UnityEngine;
 
 		public virtual void LoadObjects()
 		{
-			string prefName = prefabName;
 			DisplayQuality quality = QualityController.DefaultController().getQuality();
 			if (quality == DisplayQuality.LOW)
 			{
 			}
-			GameObject obj = (GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)Resources.Load(prefName));
-			obj.transform.parent = transform;
-			NotificationCenter.DefaultCenter().PostNotification((UnityEngine.Object)gameObject, "OnResourceLoaded", "instructions");
+			GameObject instance = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(prefabName));
+			instance.transform.parent = transform;
+			NotificationCenter.DefaultCenter().PostNotification(gameObject, "OnResourceLoaded", "instructions");
 		}
 
 		public virtual void Main()

@@ -26,9 +26,9 @@ using UnityEngine;
 			{
 			}
 			prefName += "_MAC";
-			GameObject obj = (GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)Resources.Load(prefName));
-			obj.transform.parent = transform;
-			NotificationCenter.DefaultCenter().PostNotification((UnityEngine.Object)gameObject, "OnResourceLoaded", "nav");
+			GameObject instance = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(prefName));
+			instance.transform.parent = transform;
+			NotificationCenter.DefaultCenter().PostNotification(gameObject, "OnResourceLoaded", "nav");
 			Debug.Log("end nav buttons load post");
 		}
 

@@ -26,9 +26,9 @@ using UnityEngine;
 			{
 				prefName += "_low";
 			}
-			GameObject obj = (GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)Resources.Load(prefName));
-			obj.transform.parent = transform;
-			NotificationCenter.DefaultCenter().PostNotification((UnityEngine.Object)gameObject, "OnResourceLoaded", "sky");
+			GameObject instance = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(prefName));
+			instance.transform.parent = transform;
+			NotificationCenter.DefaultCenter().PostNotification(gameObject, "OnResourceLoaded", "sky");
 			Debug.Log("end sky load post");
 		}
 
