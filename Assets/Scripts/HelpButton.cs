@@ -10,8 +10,8 @@ public class HelpButton : RollOverButton
 		base.Start();
 		GameObject settingsobj;
 		settingsobj = GameObject.Find("_Settings");
-		LevelSettings settings2 = (LevelSettings)settingsobj.GetComponent(typeof(LevelSettings));
-		SceneType currentScene = settings2.sceneType;
+		LevelSettings settings = (LevelSettings)settingsobj.GetComponent(typeof(LevelSettings));
+		SceneType currentScene = settings.sceneType;
 		if(currentScene == SceneType.NAVIGATION) hideButton(); else{
 			switch(currentScene)
 			{
@@ -21,7 +21,7 @@ public class HelpButton : RollOverButton
 			}
 		}
 		
-		if(settings2.forceShowInstructions) doAction();
+		if(settings.forceShowInstructions) doAction();
 	}
 	
 	public override void doAction()
@@ -36,7 +36,7 @@ public class HelpButton : RollOverButton
 				GameObject isolationobj = GameObject.Find("TutorialCameraSwitch");
 				if(isolationobj == null)
 				{
-					GameObject difObj = Instantiate(Resources.Load("gamecomponents/_GameInstructions_Asset_MAC")) as GameObject;
+					Instantiate(Resources.Load("gamecomponents/_GameInstructions_Asset_MAC"));
 					isolationobj = GameObject.Find("TutorialCameraSwitch");
 				}
 				isolation = isolationobj.GetComponent("ToggleIsolation")as ToggleIsolation;
@@ -47,8 +47,8 @@ public class HelpButton : RollOverButton
 	
 	public override void restartLevel()
 	{
-		string LevelNumber = Application.loadedLevelName;
-		GameObject settingsobj = GameObject.Find("SceneHopper");
-		if(settingsobj != null) 	settingsobj.SendMessage("QueueNextScene",LevelNumber); else Application.LoadLevel(Application.loadedLevelName);
+		string levelName = Application.loadedLevelName;
+		GameObject sceneHopper = GameObject.Find("SceneHopper");
+		if(sceneHopper != null) 	sceneHopper.SendMessage("QueueNextScene",levelName); else Application.LoadLevel(Application.loadedLevelName);
 	}
 }
