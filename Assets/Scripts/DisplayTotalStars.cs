@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using Boo.Lang;
 using UnityEngine;
 
@@ -17,7 +16,7 @@ using UnityEngine;
 		public virtual void Start()
 		{
 			int totalstars = scoreData.getTotalStars();
-			myText.DrawText(new StringBuilder().Append("total>").Append(totalstars).ToString());
+			myText.DrawText("total>" + totalstars);
 		}
 
 		public virtual void Main()

@@ -90,7 +90,6 @@ public class DropEngine : InteractiveScene
 	{
 		var aX = accel.x;
 		var aY = accel.y;
-		var aZ = accel.z;
 		var max = 0.4f;
 		aX = ((aX) > (max)?(max):(aX));
 		aX = ((aX) < -max?-max:aX);

@@ -77,8 +77,8 @@ public class HashArray
 			{
 				string oldKey = "id_" + i;
 				string newKey = "id_" + (i - 1);
-				object dd = data[oldKey];
-				data.Add(newKey, dd);
+				object item = data[oldKey];
+				data.Add(newKey, item);
 				data.Remove(oldKey);
 			}
 		}

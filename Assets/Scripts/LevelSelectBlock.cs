@@ -264,8 +264,7 @@ public class LevelSelectBlock : BlockBase
 	}
 
 	public override void hitByBall ( ContactPoint contact  ){
-		bool yay = true;
-		if ( isComplete >= 0 && blockManager.levelSelected != yay ) {
+		if ( isComplete >= 0 && blockManager.levelSelected != true ) {
 			activated = true;
 			setActivationDisplay ();
 			blockManager.levelSelected = true;
