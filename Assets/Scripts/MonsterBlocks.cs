@@ -44,14 +44,14 @@ public class MonsterBlocks : MonoBehaviour
 
 	public virtual void OnResourceLoaded(Notification notification)
 	{
-		Debug.Log(RuntimeServices.op_Addition("Received notification from: ", notification.sender));
+		Debug.Log("Received notification from: " + notification.sender);
 		if (notification.data == null)
 		{
 			Debug.Log("And the data object was null!");
 		}
 		else
 		{
-			Debug.Log(RuntimeServices.op_Addition("And it included a data object: ", notification.data));
+			Debug.Log("And it included a data object: " + notification.data);
 			string resourceName = notification.data;
 			if (resourceName == "sky")
 			{
@@ -80,17 +80,16 @@ public class MonsterBlocks : MonoBehaviour
 				}
 			}
 		}
-		Debug.Log(RuntimeServices.op_Addition("scene type :", this.sceneType));
+		Debug.Log("scene type :" + this.sceneType);
 		bool needsInterface = true;
 		bool needsNav = false;
-		SceneType sceneType = this.sceneType;
-		if (sceneType == SceneType.INTRO)
+		if (this.sceneType == SceneType.INTRO)
 		{
 			needsInterface = false;
 		}
 		else
 		{
-			if (sceneType == SceneType.NAVIGATION)
+			if (this.sceneType == SceneType.NAVIGATION)
 			{
 				needsNav = true;
 			}
