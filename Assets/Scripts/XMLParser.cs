@@ -9,22 +9,20 @@ public class XMLParser
 {
 	public virtual Hashtable[] ParseString(string aXMLString)
 	{
-		XMLParser parser;
 		UnityScript.Lang.Array list;
 		Hashtable libAttributes;
 		Hashtable adAttributes;
-		parser = this;
 		list = new UnityScript.Lang.Array();
-		aXMLString = parser.RemoveXMLHeaderTag(aXMLString);
-		libAttributes = parser.GetElementAttributes(aXMLString, "lib");
+		aXMLString = this.RemoveXMLHeaderTag(aXMLString);
+		libAttributes = this.GetElementAttributes(aXMLString, "lib");
 		list.Push(libAttributes);
-		aXMLString = parser.RemoveSystemTag(aXMLString);
-		adAttributes = parser.GetElementAttributes(aXMLString, "ad");
+		aXMLString = this.RemoveSystemTag(aXMLString);
+		adAttributes = this.GetElementAttributes(aXMLString, "ad");
 		while (!RuntimeServices.EqualityOperator(adAttributes, null))
 		{
 			list.Push(adAttributes);
-			aXMLString = parser.RemoveBodyTag(aXMLString);
-			adAttributes = parser.GetElementAttributes(aXMLString, "ad");
+			aXMLString = this.RemoveBodyTag(aXMLString);
+			adAttributes = this.GetElementAttributes(aXMLString, "ad");
 		}
 		return (Hashtable[])list.ToBuiltin(typeof(Hashtable));
 	}
@@ -44,16 +42,16 @@ public class XMLParser
 				Hashtable attributes;
 				int attributesStart;
 				int attributesLength;
-				string text;
+				string attributesText;
 				string[] pairs;
 				checked
 				{
 					attributes = new Hashtable();
 					attributesStart = start + 2 + aElementName.Length;
 					attributesLength = end - attributesStart;
-					text = aXMLString.Substring(attributesStart, attributesLength);
-					text = text.Trim().TrimEnd('/');
-					pairs = text.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+					attributesText = aXMLString.Substring(attributesStart, attributesLength);
+					attributesText = attributesText.Trim().TrimEnd('/');
+					pairs = attributesText.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 					int index = 0;
 					while (index < pairs.Length)
 					{
