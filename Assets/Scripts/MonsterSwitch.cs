@@ -20,16 +20,14 @@ public class MonsterSwitch : MonoBehaviour
 
 	public virtual void  setStartState ()
 	{
-		bool flag = true;
-		bool flag2 = activated;
-		if (flag2 == flag)
+		if (activated == true)
 		{
 			onState.enabled = true;
 			offState.enabled = false;
 		}
 		else
 		{
-			if (!flag2)
+			if (!activated)
 			{
 				onState.enabled = false;
 				offState.enabled = true;
@@ -53,18 +51,16 @@ public class MonsterSwitch : MonoBehaviour
 
 	public virtual void  hitByBall (ContactPoint contact)
 	{
-		bool flag = true;
 		Debug.Log ("gotcha");
 		if (isEnabled)
 		{
-			bool flag2 = activated;
-			if (!flag2)
+			if (!activated)
 			{
 				switchOn ();
 			}
 			else
 			{
-				if (flag2 == flag)
+				if (activated == true)
 				{
 					switchOff ();
 				}

@@ -12,22 +12,17 @@ public class PadLockController : MonoBehaviour
 
 	public virtual void  hideMe ()
 	{
-		float num = origionalY + 100;
+		float hiddenY = origionalY + 100;
 		Vector3 position = transform.position;
-		float y;
-		position.y = y = num;
-		Vector3 vector2;
-		transform.position = vector2 = position;
+		position.y = hiddenY;
+		transform.position = position;
 	}
 
 	public virtual void  showMe ()
 	{
-		float num = origionalY;
 		Vector3 position = transform.position;
-		float y;
-		position.y = y = num;
-		Vector3 vector2;
-		transform.position = vector2 = position;
+		position.y = origionalY;
+		transform.position = position;
 	}
 
 	public virtual void  Update ()
