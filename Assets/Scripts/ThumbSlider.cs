@@ -202,12 +202,10 @@ public class ThumbSlider : InteractiveGameObject
 	
 	public virtual void forceXRotate(float deg)
 	{
-		float currentRotation = deg;
-
-		viewRotation = currentRotation;
-		Vector3 tb = levelSettings.getViewLocation();//view location
-		Vector3 r4 = Quaternion.AngleAxis(viewRotation, new Vector3(0,1,0))*displacement;
-		rotationTarget.position = tb + r4;
+		viewRotation = deg;
+		Vector3 viewLocation = levelSettings.getViewLocation();//view location
+		Vector3 rotatedDisplacement = Quaternion.AngleAxis(viewRotation, new Vector3(0,1,0))*displacement;
+		rotationTarget.position = viewLocation + rotatedDisplacement;
 
 		rotationTarget.rotation = Quaternion.AngleAxis(viewRotation, new Vector3(0,1,0))*captureRotation;
 	}
@@ -228,9 +226,9 @@ public class ThumbSlider : InteractiveGameObject
 		if(viewRotation<-360)viewRotation+=360;
 		
 		//calculate how the camera shoule be located
-		Vector3 tb = levelSettings.getViewLocation();//view location
-		Vector3 r4 = Quaternion.AngleAxis(viewRotation, new Vector3(0,1,0))*displacement;
-		rotationTarget.position = tb + r4;
+		Vector3 viewLocation = levelSettings.getViewLocation();//view location
+		Vector3 rotatedDisplacement = Quaternion.AngleAxis(viewRotation, new Vector3(0,1,0))*displacement;
+		rotationTarget.position = viewLocation + rotatedDisplacement;
 		rotationTarget.rotation = Quaternion.AngleAxis(viewRotation, new Vector3(0,1,0))*captureRotation;
 		
 	}
@@ -239,26 +237,26 @@ public class ThumbSlider : InteractiveGameObject
 	{
 		float dragDelta = -dragX + io.evt.position.x;
 		float currentRotation;
-		float iw = (float)Screen.width/Screen.height;
+		float aspect = (float)Screen.width/Screen.height;
 		if(useLimit)
 		{
 			
-			currentRotation = iw * (limitAngle*2/Screen.width) * dragDelta;
+			currentRotation = aspect * (limitAngle*2/Screen.width) * dragDelta;
 			viewRotation = lastRotation + currentRotation;
 			viewRotation=(viewRotation<-limitAngle)?-limitAngle:viewRotation;
 			viewRotation=(viewRotation>limitAngle)?limitAngle:viewRotation;
 		}else {
 			
-			currentRotation = iw * (520f/Screen.width)*dragDelta;
+			currentRotation = aspect * (520f/Screen.width)*dragDelta;
 			viewRotation = lastRotation + currentRotation;
 		}
 		
 		if(viewRotation>360)viewRotation-=360;
 		if(viewRotation<-360)viewRotation+=360;
 		
-		Vector3 tb = levelSettings.getViewLocation();//view location
-		Vector3 r4 = Quaternion.AngleAxis(viewRotation, new Vector3(0,1,0))*displacement;
-		rotationTarget.position = tb + r4;
+		Vector3 viewLocation = levelSettings.getViewLocation();//view location
+		Vector3 rotatedDisplacement = Quaternion.AngleAxis(viewRotation, new Vector3(0,1,0))*displacement;
+		rotationTarget.position = viewLocation + rotatedDisplacement;
 		rotationTarget.rotation = Quaternion.AngleAxis(viewRotation, new Vector3(0,1,0))*captureRotation;
 	}
 	
