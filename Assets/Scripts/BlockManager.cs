@@ -83,16 +83,15 @@ public class BlockManager : MonoBehaviour
 		}
 		GameObject settingsObject = GameObject.Find("_Settings");
 		LevelSettings levelSettings = settingsObject.GetComponent(typeof(LevelSettings)) as LevelSettings;
-		string worldName = RuntimeServices.op_Addition(RuntimeServices.op_Addition("World", levelSettings.levelWorld), "_level");
+		string worldName = "World" + levelSettings.levelWorld + "_level";
 		this.currentZone = levelSettings.levelWorld;
-		string worldKey = worldName;
-		if (RuntimeServices.EqualityOperator(worldKey, "World1_level"))
+		if (worldName == "World1_level")
 		{
 			this.starTotal = 3;
 		}
 		else
 		{
-			if (RuntimeServices.EqualityOperator(worldKey, "World2_level"))
+			if (worldName == "World2_level")
 			{
 				this.starTotal = 3;
 			}
@@ -106,10 +105,10 @@ public class BlockManager : MonoBehaviour
 
 	public virtual void showFullStars()
 	{
-		if (this.starText != null && ! RuntimeServices.EqualityOperator(Application.loadedLevelName, "navigation_MAC"))
+		if (this.starText != null && Application.loadedLevelName != "navigation_MAC")
 		{
 			string homeWorkString = this.getHomeWorkString();
-			if (!RuntimeServices.EqualityOperator(homeWorkString, string.Empty))
+			if (homeWorkString != string.Empty)
 			{
 				this.starText.DrawText(homeWorkString);
 			}
@@ -123,7 +122,7 @@ public class BlockManager : MonoBehaviour
 		{
 			GameObject settingsObject = GameObject.Find("_Settings");
 			LevelSettings levelSettings = settingsObject.GetComponent(typeof(LevelSettings)) as LevelSettings;
-			String theWorldName = RuntimeServices.op_Addition(RuntimeServices.op_Addition("World", levelSettings.levelWorld), "_level");
+			String theWorldName = "World" + levelSettings.levelWorld + "_level";
 			SceneType sceneType = levelSettings.sceneType;
 			if (sceneType == SceneType.COMPLETION)
 			{
@@ -148,10 +147,10 @@ public class BlockManager : MonoBehaviour
 					}
 					for (int i = 1; i <= 20; i = checked(i + 1))
 					{
-						int levelStars = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(theWorldName, i), "_stars"), 0);
+						int levelStars = PlayerPrefs.GetInt(theWorldName + i + "_stars", 0);
 						collectedStars = checked(collectedStars + levelStars);
 					}
-					this.starText.DrawText(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(collectedStars, "/"), this.levelSetStars), " >"));
+					this.starText.DrawText(collectedStars + "/" + this.levelSetStars + " >");
 				}
 				else
 				{
@@ -194,11 +193,11 @@ public class BlockManager : MonoBehaviour
 		if (this.killedMonsters >= this.targetMonsters)
 		{
 			string gamePlayDefinition = PlayerPrefs.GetString("gamePlayDefinition", "levelDefinition");
-			currentStars = PlayerPrefs.GetInt(RuntimeServices.op_Addition(gamePlayDefinition, "_stars"), 0);
+			currentStars = PlayerPrefs.GetInt(gamePlayDefinition + "_stars", 0);
 			int earnedStars = (this.starTotal - this.killedHomeWork >= 0) ? checked(this.starTotal - this.killedHomeWork) : 0;
 			if (earnedStars > currentStars)
 			{
-				PlayerPrefs.SetInt(RuntimeServices.op_Addition(gamePlayDefinition, "_stars"), earnedStars);
+				PlayerPrefs.SetInt(gamePlayDefinition + "_stars", earnedStars);
 			}
 			if (earnedStars > 0 && !this.levelComplete && !this.checkForWin)
 			{
@@ -206,7 +205,7 @@ public class BlockManager : MonoBehaviour
 				this.checkForWinTime = Time.time;
 			}
 		}
-		print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("monsters killed ", this.killedMonsters), " targ "), this.targetMonsters), " currentStars "), currentStars));
+		print("monsters killed " + this.killedMonsters + " targ " + this.targetMonsters + " currentStars " + currentStars);
 	}
 
 	public virtual void homeWorkDied(Vector3 pos)
@@ -215,11 +214,10 @@ public class BlockManager : MonoBehaviour
 		GameObject starObject = (GameObject)UnityEngine.Object.Instantiate(this.homeWorkStar, new Vector3((float)0, (float)0, (float)0), Quaternion.AngleAxis((float)90, new Vector3((float)1, (float)0, (float)0)));
 		BadStarDisplay badStarDisplay = starObject.GetComponent(typeof(BadStarDisplay)) as BadStarDisplay;
 		Vector3 viewPoint = this.viewCamera.WorldToViewportPoint(pos);
-		print(RuntimeServices.op_Addition("view space ", viewPoint));
+		print("view space " + viewPoint);
 		if (badStarDisplay != null)
 		{
-             int starCount = this.killedHomeWork;
-                switch(starCount){
+                switch(this.killedHomeWork){
              case 3:
                 badStarDisplay.targetLoc = new Vector3(-4.8f, 45f, 134f); break;
                 case 2:
@@ -231,16 +229,15 @@ public class BlockManager : MonoBehaviour
 		}
 		if (this.loseTextDisplay != null)
 		{
-			Component[] componentsInChildren = this.loseTextDisplay.GetComponentsInChildren(typeof(TextDisplay), true);
+			Component[] displays = this.loseTextDisplay.GetComponentsInChildren(typeof(TextDisplay), true);
 			int i = 0;
-			Component[] displays = componentsInChildren;
             int count;
 			for (count = displays.Length; i < count;i = checked(i + 1))
 			{
 				TextDisplay textDisplay = displays[i] as TextDisplay;
-				if (RuntimeServices.EqualityOperator(textDisplay.gameObject.name, "starloss"))
+				if (textDisplay.gameObject.name == "starloss")
 				{
-					textDisplay.DrawText(RuntimeServices.op_Addition(RuntimeServices.op_Addition("=", this.killedHomeWork), "<"));
+					textDisplay.DrawText("=" + this.killedHomeWork + "<");
 				}
 			}
 			CancelInvoke("wipeLoseTextDisplay");
@@ -248,26 +245,24 @@ public class BlockManager : MonoBehaviour
             Vector3 position = this.loseTextDisplay.transform.position;
             position.y = startY;
             this.loseTextDisplay.transform.position = position;
-            GameObject target = this.loseTextDisplay;
                 Hashtable hashtable = new System.Collections.Hashtable();
             hashtable.Add("time", 0.8f);
             hashtable.Add("y", 8);
             hashtable.Add("easeType", "bounce");
-            iTween.MoveTo(target, hashtable);
+            iTween.MoveTo(this.loseTextDisplay, hashtable);
 			this.Invoke("wipeLoseTextDisplay", (float)2);
 		}
 		this.Invoke("hwDisplay", 2f);
-		print(RuntimeServices.op_Addition("home work killed ", this.killedHomeWork));
+		print("home work killed " + this.killedHomeWork);
 	}
 
 	public virtual void wipeLoseTextDisplay()
 	{
-		GameObject target = this.loseTextDisplay;
-            Hashtable hashtable2 = new System.Collections.Hashtable();
-            hashtable2.Add("time", 0.8f);
-            hashtable2.Add("y", 14);
-            hashtable2.Add("easeType", "easeInBack");
-            iTween.MoveTo(target, hashtable2);
+            Hashtable hashtable = new System.Collections.Hashtable();
+            hashtable.Add("time", 0.8f);
+            hashtable.Add("y", 14);
+            hashtable.Add("easeType", "easeInBack");
+            iTween.MoveTo(this.loseTextDisplay, hashtable);
     }
 
 	public virtual void hwDisplay()
@@ -293,7 +288,7 @@ public class BlockManager : MonoBehaviour
 			{
 				PlayerPrefs.SetString("hasOver12", "yes");
 			}
-			this.scoreBoard.setTotalDisplay(RuntimeServices.op_Addition("total > ", totalStars));
+			this.scoreBoard.setTotalDisplay("total > " + totalStars);
 			if (totalStars >= 6)
 			{
 				AchievementHandler.ReportAchievement(GCACHIEVEMENTS.TRAINING);
@@ -401,14 +396,14 @@ public class BlockManager : MonoBehaviour
 		}
 		int totalShots = peaShooter.getTotalShots();
 		string currentLevelDefinition = this.scoreData.getCurrentLevelDefinition();
-		int bestShots = PlayerPrefs.GetInt(RuntimeServices.op_Addition(currentLevelDefinition, "_shots"), 0);
+		int bestShots = PlayerPrefs.GetInt(currentLevelDefinition + "_shots", 0);
 		bool noHomeWorkLost = false;
 		if (this.killedHomeWork == 0)
 		{
 			noHomeWorkLost = true;
 			if (bestShots <= 0 || bestShots > totalShots)
 			{
-				PlayerPrefs.SetInt(RuntimeServices.op_Addition(currentLevelDefinition, "_shots"), totalShots);
+				PlayerPrefs.SetInt(currentLevelDefinition + "_shots", totalShots);
 				bestShots = totalShots;
 			}
 		}
@@ -424,26 +419,26 @@ public class BlockManager : MonoBehaviour
 			this.scoreBoard.setScoreString(homeWorkString);
 			this.scoreBoard.endLevelFailure();
 			int totalStars = this.scoreData.getTotalStars();
-			this.scoreBoard.setTotalDisplay(RuntimeServices.op_Addition("total > ", totalStars));
+			this.scoreBoard.setTotalDisplay("total > " + totalStars);
 		}
 		this.levelComplete = true;
 	}
 
 	public virtual string getHomeWorkString()
 	{
-		string text = string.Empty;
+		string homeWorkString = string.Empty;
 		for (int i = 1; i <= this.totalHomework; i = checked(i + 1))
 		{
 			if (i > this.killedHomeWork)
 			{
-				text = RuntimeServices.op_Addition(">", text);
+				homeWorkString = ">" + homeWorkString;
 			}
 			else
 			{
-				text = RuntimeServices.op_Addition("<", text);
+				homeWorkString = "<" + homeWorkString;
 			}
 		}
-		return text;
+		return homeWorkString;
 	}
 
 	public virtual void createExplosion(float radius, Vector3 position)
@@ -512,7 +507,7 @@ public class BlockManager : MonoBehaviour
 	public virtual void isolateMonsters()
 	{
 		int length = this.monsters.length;
-		GameObject[] array = new GameObject[length];
+		GameObject[] monsterObjects = new GameObject[length];
 		int i = 0;
 		for (int j = 0; j < length; j = checked(j + 1))
 		{
@@ -523,10 +518,10 @@ public class BlockManager : MonoBehaviour
 			else
 			{
 				BlockBase blockBase = this.monsters.Get(i) as BlockBase;
-				print(RuntimeServices.InvokeBinaryOperator("op_Addition", "found block ", this.monsters.Get(i)));
+				print("found block " + this.monsters.Get(i));
 				if (!RuntimeServices.EqualityOperator(this.monsters.Get(i), null))
 				{
-					array[i] = blockBase.gameObject;
+					monsterObjects[i] = blockBase.gameObject;
 				}
 				else
 				{
@@ -535,26 +530,26 @@ public class BlockManager : MonoBehaviour
 				i = checked(i + 1);
 			}
 		}
-		IsolationCamera.IsolateGroup(array);
+		IsolationCamera.IsolateGroup(monsterObjects);
 	}
 
 	public virtual void isolateHomeWork()
 	{
-		GameObject[] array = new GameObject[this.homeWork.length];
+		GameObject[] homeWorkObjects = new GameObject[this.homeWork.length];
 		for (int i = 0; i < this.homeWork.length; i = checked(i + 1))
 		{
 			BlockBase blockBase = this.homeWork.Get(i) as BlockBase;
-			print(RuntimeServices.op_Addition("found hm block ", blockBase));
+			print("found hm block " + blockBase);
 			if (blockBase != null)
 			{
-				array[i] = blockBase.gameObject;
+				homeWorkObjects[i] = blockBase.gameObject;
 			}
 			else
 			{
 				print("it was null");
 			}
 		}
-		IsolationCamera.IsolateGroup(array);
+		IsolationCamera.IsolateGroup(homeWorkObjects);
 	}
     public virtual void Main()
     {
