@@ -50,33 +50,24 @@ public class InGameBookController : GameScoreBoard
 
 	public virtual void  Awake ()
 	{
-		bool flag = true;
-		smallText1.gameObject.active = flag;
-		smallText2.gameObject.active = flag;
-		if (startDisplay.gameObject.active != flag)
+		bool visible = true;
+		smallText1.gameObject.active = visible;
+		smallText2.gameObject.active = visible;
+		if (startDisplay.gameObject.active != visible)
 		{
-			startDisplay.gameObject.active = flag;
+			startDisplay.gameObject.active = visible;
 		}
-		float num = -1.951003f;
 		Vector3 position = transform.position;
-		float x;
-		position.x = x = num;
-		Vector3 vector2;
-		transform.position = vector2 = position;
-		float num2 = -0.5526386f;
+		position.x = -1.951003f;
+		transform.position = position;
 		Vector3 position2 = transform.position;
-		float y;
-		position2.y = y = num2;
-		Vector3 vector4;
-		transform.position = vector4 = position2;
-		int num3 = 10;
+		position2.y = -0.5526386f;
+		transform.position = position2;
 		Vector3 position3 = transform.position;
-		float z;
-		position3.z = z = (float)num3;
-		Vector3 vector6;
-		transform.position = vector6 = position3;
-		GameObject gameObject = new GameObject ("BookTransform");
-		targetTransform = gameObject.transform;
+		position3.z = 10f;
+		transform.position = position3;
+		GameObject bookTransformObject = new GameObject ("BookTransform");
+		targetTransform = bookTransformObject.transform;
 		targetTransform.position = transform.position;
 		targetTransform.rotation = transform.rotation;
 		transform.position = targetTransform.position + new Vector3 ((float)(-10), (float)(-20), (float)(-15));
@@ -85,13 +76,13 @@ public class InGameBookController : GameScoreBoard
 
 	public override void  setShotsTaken (int shots, int best, bool success)
 	{
-		string text = string.Empty + best;
+		string bestText = string.Empty + best;
 		if (best <= 0)
 		{
-			text = "n/a";
+			bestText = "n/a";
 		}
 		smallText1.DrawText ("shots fired = " + shots);
-		smallText2.DrawText ("best for >>> = " + text);
+		smallText2.DrawText ("best for >>> = " + bestText);
 		if (shots >= 300)
 		{
 			AchievementHandler.ReportAchievement (GCACHIEVEMENTS.SHOOT_300);
@@ -108,24 +99,23 @@ public class InGameBookController : GameScoreBoard
 
 	public override void  setScoreString (string str)
 	{
-		string text = str;
-		if (text != null)
+		if (str != null)
 		{
-			if (text == "><<")
+			if (str == "><<")
 			{
 				successText = successText1;
 				successType = 1;
 			}
 			else
 			{
-				if (text == ">><")
+				if (str == ">><")
 				{
 					successText = successText2;
 					successType = 2;
 				}
 				else
 				{
-					if (text == ">>>")
+					if (str == ">>>")
 					{
 						successText = successText3;
 						successType = 3;
@@ -142,20 +132,19 @@ public class InGameBookController : GameScoreBoard
 
 	public override void  endLevelSuccess ()
 	{
-		int num = successType;
-		if (num == 1)
+		if (successType == 1)
 		{
 			playSuccess1.Play ();
 		}
 		else
 		{
-			if (num == 2)
+			if (successType == 2)
 			{
 				playSuccess2.Play ();
 			}
 			else
 			{
-				if (num == 3)
+				if (successType == 3)
 				{
 					playSuccess.Play ();
 				}
@@ -182,26 +171,23 @@ public class InGameBookController : GameScoreBoard
 
 	public override void  show ()
 	{
-		GameObject gameObject = GameObject.Find ("handSprite_PRE");
-		if (gameObject != null)
+		GameObject handSprite = GameObject.Find ("handSprite_PRE");
+		if (handSprite != null)
 		{
-			gameObject.active = false;
+			handSprite.active = false;
 		}
-		GameObject gameObject2 = sliderHide;
-		Hashtable hashtable = new Hashtable ();
-		hashtable.Add ("position", sliderHide.transform.position - new Vector3 ((float)0, (float)10, (float)0));
-		hashtable.Add ("time", 0.3f);
-		iTween.MoveTo (gameObject2, hashtable);
-		GameObject gameObject3 = this.gameObject;
-		Hashtable hashtable3 = new Hashtable ();
-		hashtable3.Add ("position", targetTransform.position);
-		hashtable3.Add ("time", 1f);
-		iTween.MoveTo (gameObject3, hashtable3);
-		GameObject gameObject4 = this.gameObject;
-		Hashtable hashtable5 = new Hashtable ();
-		hashtable5.Add ("rotation", targetTransform);
-		hashtable5.Add ("time", 1f);
-		iTween.RotateTo (gameObject4, hashtable5);
+		Hashtable slideArgs = new Hashtable ();
+		slideArgs.Add ("position", sliderHide.transform.position - new Vector3 ((float)0, (float)10, (float)0));
+		slideArgs.Add ("time", 0.3f);
+		iTween.MoveTo (sliderHide, slideArgs);
+		Hashtable moveArgs = new Hashtable ();
+		moveArgs.Add ("position", targetTransform.position);
+		moveArgs.Add ("time", 1f);
+		iTween.MoveTo (this.gameObject, moveArgs);
+		Hashtable rotateArgs = new Hashtable ();
+		rotateArgs.Add ("rotation", targetTransform);
+		rotateArgs.Add ("time", 1f);
+		iTween.RotateTo (this.gameObject, rotateArgs);
 		base.show ();
 	}
 
