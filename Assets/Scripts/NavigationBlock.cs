@@ -17,7 +17,7 @@ public class NavigationBlock : MonoBehaviour
 
 	public virtual void hitByBall(ContactPoint contact)
 	{
-		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("whack ", this.isNav), " "), this.forceOff), " "), this.activated));
+		Debug.Log("whack " + this.isNav + " " + this.forceOff + " " + this.activated);
 		if (this.isNav && !this.forceOff && !this.activated)
 		{
 			this.activated = true;
@@ -32,17 +32,17 @@ public class NavigationBlock : MonoBehaviour
 
 	public virtual void doDestination()
 	{
-		string val =  "World" +targetDestination +  "_level";
-		string val2 = "levelSelect00" +this.targetDestination;
-		PlayerPrefs.SetString("currentGameWorld", val);
+		string worldName =  "World" +targetDestination +  "_level";
+		string sceneName = "levelSelect00" +this.targetDestination;
+		PlayerPrefs.SetString("currentGameWorld", worldName);
 		GameObject sceneHopper = GameObject.Find("SceneHopper");
 		if (sceneHopper != null)
 		{
-			sceneHopper.SendMessage("QueueNextScene", val2);
+			sceneHopper.SendMessage("QueueNextScene", sceneName);
 		}
 		else
 		{
-			Application.LoadLevel(val2);
+			Application.LoadLevel(sceneName);
 		}
 	}
 
@@ -76,7 +76,7 @@ public class NavigationBlock : MonoBehaviour
 
 	public virtual void unLockNav()
 	{
-		Debug.Log(RuntimeServices.op_Addition("unlock ", this.targetDestination));
+		Debug.Log("unlock " + this.targetDestination);
 		this.isNav = true;
 		this.rigidbody.isKinematic = false;
 	}
