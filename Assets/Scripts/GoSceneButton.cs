@@ -19,11 +19,9 @@ public class GoSceneButton : RollOverButton
 	
     public override void GoScene ()
 	{
-		string destScene = destinationScene;
-		
 		GameObject sceneHopper = GameObject.Find("SceneHopper");
 		if(sceneHopper != null){
-			sceneHopper.SendMessage("QueueNextScene",destScene);
+			sceneHopper.SendMessage("QueueNextScene",destinationScene);
 		}else{
 			Application.LoadLevel(destinationScene);	
 		}

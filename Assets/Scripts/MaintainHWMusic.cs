@@ -6,9 +6,9 @@ public class MaintainHWMusic : MonoBehaviour
 	public AudioSource myMusic;
 	float currentMusicTime;
 	
-	public virtual void OnApplicationPause(bool tempBool)
+	public virtual void OnApplicationPause(bool paused)
 	{
-		if(tempBool)
+		if(paused)
 		{		
 			if(myMusic.clip != null) currentMusicTime = myMusic.time;
 		}else{

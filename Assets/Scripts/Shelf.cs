@@ -30,7 +30,6 @@ public class Shelf : MonoBehaviour
     public virtual void  makeBits ()
     {
         var keepAdding = false;
-        var backupi = 0.0f;
         
         int plats = 0;
         float current = 0.0f;

@@ -34,8 +34,7 @@ public class a : MonoBehaviour
 		var touches = Input.touches;
 		var touchCount = touches.Length;
 		while (i < touchCount) {
-			var t = touches[i];
-            var finger = t;			
+            var finger = touches[i];			
 			var fingerPhase = finger.phase;
     		if (fingerPhase == TouchPhase.Began)
 			{
