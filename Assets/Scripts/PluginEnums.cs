@@ -1,11 +1,5 @@
 using UnityEngine;
 
-internal class PlaceholderClass{
-	public PlaceholderClass()
-	{
-	}
-}
-
 public enum GameCenterLeaderboardTimeScope
 {
 	Today,
