@@ -39,17 +39,17 @@ public class deathZone : MonoBehaviour
 		modeText = GameObject.Find ("gameModeText");
 		var colour1 = GameObject.Find ("colour1");
 		var colour2 = GameObject.Find ("colour2");
-		var en1 = colour1.transform.GetEnumerator ();
-		while (en1.MoveNext ())        
+		var colour1Blocks = colour1.transform.GetEnumerator ();
+		while (colour1Blocks.MoveNext ())        
 		{
-			Transform trans = (Transform)RuntimeServices.Coerce (en1.Current, typeof(Transform));
+			Transform trans = (Transform)colour1Blocks.Current;
 			trans.tag = "colour1";
 			colour1Array.Add (trans);
 		}
-		var en2 = colour2.transform.GetEnumerator ();
-		while (en2.MoveNext ())        
+		var colour2Blocks = colour2.transform.GetEnumerator ();
+		while (colour2Blocks.MoveNext ())        
 		{
-			Transform trans = (Transform)RuntimeServices.Coerce (en2.Current, typeof(Transform));
+			Transform trans = (Transform)colour2Blocks.Current;
 			trans.tag = "colour2";
 			colour2Array.Add (trans);
 		}
