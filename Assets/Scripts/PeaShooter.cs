@@ -87,11 +87,11 @@ using UnityEngine;
             if(activated)
                 if(cam != null)
                     if(bullet != null)
-                        foreach(ProxyTouch ua in touches){
-                            switch (ua.phase) {
+                        foreach(ProxyTouch touch in touches){
+                            switch (touch.phase) {
                             case ProxyTouchPhase.Ended:
     
-                            Ray ray = cam.ScreenPointToRay(new Vector3(ua.position.x,ua.position.y,0));
+                            Ray ray = cam.ScreenPointToRay(new Vector3(touch.position.x,touch.position.y,0));
 
                             GameObject bul = GameObject.Instantiate(bullet) as GameObject;
                             Projectile proj = bul.AddComponent(typeof(Projectile)) as Projectile;
@@ -101,8 +101,8 @@ using UnityEngine;
                             proj.LaunchMe(ray.origin,ray.direction, ballUseTime, ballDeathTime, ballDieOnContact);
 
                             if(useFingerPop){
-                                GameObject fpop = GameObject.Instantiate(fingerPop, ray.origin + ray.direction * 3F, Quaternion.AngleAxis(90,new Vector3(1,0,0))) as GameObject;
-                                fpop = GameObject.Instantiate(fingerPop, ray.origin + ray.direction * 4F, Quaternion.identity) as GameObject;
+                                GameObject.Instantiate(fingerPop, ray.origin + ray.direction * 3F, Quaternion.AngleAxis(90,new Vector3(1,0,0)));
+                                GameObject.Instantiate(fingerPop, ray.origin + ray.direction * 4F, Quaternion.identity);
                                  
                             }
                              totalShots++;

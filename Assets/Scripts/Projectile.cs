@@ -20,9 +20,9 @@ using UnityEngine;
             dieTime = _dieTime;
             checkParamaters();
             gameObject.transform.position = startLocation;
-            Rigidbody myP = gameObject.rigidbody;
-            myP.AddForce(flightPath*
-                (myP.mass*strength));
+            Rigidbody body = gameObject.rigidbody;
+            body.AddForce(flightPath*
+                (body.mass*strength));
             if(useTime){
                 Destroy(gameObject,dieTime);
 
@@ -46,10 +46,10 @@ using UnityEngine;
                 cf.force = new Vector3(0,0,0);
                 useGrav = false;
             }
-            foreach(ContactPoint ua in collision.contacts){
-                GameObject go = ua.otherCollider.gameObject;
+            foreach(ContactPoint contact in collision.contacts){
+                GameObject go = contact.otherCollider.gameObject;
                 
-                go.SendMessage("hitByBall",ua, SendMessageOptions.DontRequireReceiver);
+                go.SendMessage("hitByBall",contact, SendMessageOptions.DontRequireReceiver);
 
                 if(dieOnContact){
                     Destroy(gameObject,0.1F);
@@ -58,7 +58,6 @@ using UnityEngine;
             
         }
         public virtual void OnTriggerEnter (Collider other) {
-            Collider c = gameObject.GetComponent(typeof(Collider)) as Collider;
             other.SendMessage("onTriggerBall",this,SendMessageOptions.DontRequireReceiver);
         }
 	}
