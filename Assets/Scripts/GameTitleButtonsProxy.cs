@@ -26,9 +26,9 @@ using UnityEngine;
 			{
 			}
 			prefName += "_MAC";
-			GameObject obj = (GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)Resources.Load(prefName));
-			obj.transform.parent = transform;
-			NotificationCenter.DefaultCenter().PostNotification((UnityEngine.Object)gameObject, "OnResourceLoaded", "title");
+			GameObject titleButtons = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(prefName));
+			titleButtons.transform.parent = transform;
+			NotificationCenter.DefaultCenter().PostNotification(gameObject, "OnResourceLoaded", "title");
 			Debug.Log("end title buttons load post");
 		}
 

@@ -27,9 +27,9 @@ public class LevelSettings : MonoBehaviour
 	public LevelSettings()
 	{
 		levelTitle = string.Empty;
-		startGavity = new Vector3((float)0, -9.81f, (float)0);
+		startGavity = new Vector3(0, -9.81f, 0);
 		usePointAtTransform = true;
-		pointAtLocation = new Vector3((float)0, (float)0, (float)0);
+		pointAtLocation = new Vector3(0, 0, 0);
 		limitAngle = 10;
 		levelWorld = 1;
 		ballDeathTime = 4f;

@@ -7,9 +7,9 @@ public class MaintainMusic : MonoBehaviour
 	public AudioSource myMusic;
 	private float currentMusicTime;
 
-	public virtual void OnApplicationPause(bool tempBool)
+	public virtual void OnApplicationPause(bool paused)
 	{
-		if (tempBool)
+		if (paused)
 		{
 			if (myMusic.clip != null)
 			{

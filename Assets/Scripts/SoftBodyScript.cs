@@ -67,7 +67,6 @@ public class SoftBodyScript : MonoBehaviour
 
 		for (int v = 0; v < tris.Length; v += 3)
 		{
-			int a = tris[v];
 			int c = tris[v];
 			int d = tris[v + 1];
 			int e = tris[v + 2];
