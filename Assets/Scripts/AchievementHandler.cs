@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using Boo.Lang;
 using UnityEngine;
 
@@ -184,10 +183,9 @@ using UnityEngine;
 		public virtual void reportAchievement(GCACHIEVEMENTS achievement, float percent)
 		{
 			string ach = GetAchievementName(achievement);
-			Debug.Log(new StringBuilder().Append(new StringBuilder().Append("report achievement ").Append(achievement).ToString()).Append(" ").Append(ach)
-				.ToString());
-			float localachper = PlayerPrefs.GetFloat(new StringBuilder().Append("local_").Append(ach).ToString(), 0f);
-			Debug.Log(new StringBuilder().Append(localachper).Append(" ").Append(percent).ToString());
+			Debug.Log("report achievement " + achievement + " " + ach);
+			float localachper = PlayerPrefs.GetFloat("local_" + ach, 0f);
+			Debug.Log(localachper + " " + percent);
 			if (localachper <= percent)
 			{
 				if (localachper >= percent)
@@ -197,8 +195,8 @@ using UnityEngine;
 				{
 					if (!(percent < 100f))
 						displayAchievement(ach);
-					PlayerPrefs.SetFloat(new StringBuilder().Append("local_").Append(ach).ToString(), percent);
-					Debug.Log(new StringBuilder().Append("gp type ").Append(gamePlayType).ToString());
+					PlayerPrefs.SetFloat("local_" + ach, percent);
+					Debug.Log("gp type " + gamePlayType);
 					switch (gamePlayType)
 					{
 						case GamePlayType.IOS:
@@ -232,16 +230,14 @@ using UnityEngine;
 							{
 
 								case GCACHIEVEMENTS.COMPLETE_ZONE_1:
-									Debug.Log(new StringBuilder().Append(new StringBuilder().Append(new StringBuilder().Append("local_").Append(GetAchievementName(GCACHIEVEMENTS.COMPLETE_ZONE_1)).ToString()).Append(" ").Append(PlayerPrefs.GetFloat(new StringBuilder().Append("local_").Append(GetAchievementName(GCACHIEVEMENTS.COMPLETE_ZONE_1)).ToString(), 0f))
-										.ToString()).ToString());
-									if (!(PlayerPrefs.GetFloat(new StringBuilder().Append("local_").Append(GetAchievementName(GCACHIEVEMENTS.COMPLETE_ZONE_1)).ToString(), 0f) < 100f))
+									Debug.Log("local_" + GetAchievementName(GCACHIEVEMENTS.COMPLETE_ZONE_1) + " " + PlayerPrefs.GetFloat("local_" + GetAchievementName(GCACHIEVEMENTS.COMPLETE_ZONE_1), 0f));
+									if (!(PlayerPrefs.GetFloat("local_" + GetAchievementName(GCACHIEVEMENTS.COMPLETE_ZONE_1), 0f) < 100f))
 									{
 										Application.LoadLevel("completed_LITE");
 									}
 									break;
 								case GCACHIEVEMENTS.COMPLETE_ZONE_1_FULL:
-									if (!(PlayerPrefs.GetFloat(new StringBuilder().Append("local_").Append(GetAchievementName(GCACHIEVEMENTS.COMPLETE_ZONE_1_FULL)).ToString(), 0f)
-										< 100f))
+									if (!(PlayerPrefs.GetFloat("local_" + GetAchievementName(GCACHIEVEMENTS.COMPLETE_ZONE_1_FULL), 0f) < 100f))
 									{
 										Application.LoadLevel("completed100p_LITE");
 									}
@@ -270,9 +266,8 @@ using UnityEngine;
 
 		public virtual bool isAchieved(GCACHIEVEMENTS ach)
 		{
-			Debug.Log(new StringBuilder().Append("display achievement ").Append(PlayerPrefs.GetFloat(new StringBuilder().Append("local_").Append(GetAchievementName(ach)).ToString(), 0f))
-				.ToString());
-			return (PlayerPrefs.GetFloat(new StringBuilder().Append("local_").Append(GetAchievementName(ach)).ToString(), 0f) < 100f ? 0 : 1) != 0;
+			Debug.Log("display achievement " + PlayerPrefs.GetFloat("local_" + GetAchievementName(ach), 0f));
+			return !(PlayerPrefs.GetFloat("local_" + GetAchievementName(ach), 0f) < 100f);
 		}
 
 		public virtual string GetAchievementName(GCACHIEVEMENTS ach)
