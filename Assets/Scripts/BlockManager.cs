@@ -38,7 +38,7 @@ public class BlockManager : MonoBehaviour
 		blocks = new HashArray();
 		monsters = new HashArray();
 		homeWork = new HashArray();
-		gunLocation = new Vector3((float)0, (float)0, (float)0);
+		gunLocation = new Vector3(0f, 0f, 0f);
 		starTotal = 3;
 		currentZone = 1;
 	}
@@ -211,7 +211,7 @@ public class BlockManager : MonoBehaviour
 	public virtual void homeWorkDied(Vector3 pos)
 	{
 		this.killedHomeWork = checked(this.killedHomeWork + 1);
-		GameObject starObject = (GameObject)UnityEngine.Object.Instantiate(this.homeWorkStar, new Vector3((float)0, (float)0, (float)0), Quaternion.AngleAxis((float)90, new Vector3((float)1, (float)0, (float)0)));
+		GameObject starObject = (GameObject)UnityEngine.Object.Instantiate(this.homeWorkStar, new Vector3(0f, 0f, 0f), Quaternion.AngleAxis(90f, new Vector3(1f, 0f, 0f)));
 		BadStarDisplay badStarDisplay = starObject.GetComponent(typeof(BadStarDisplay)) as BadStarDisplay;
 		Vector3 viewPoint = this.viewCamera.WorldToViewportPoint(pos);
 		print("view space " + viewPoint);
@@ -225,7 +225,7 @@ public class BlockManager : MonoBehaviour
                 case 1:
                 badStarDisplay.targetLoc = new Vector3(4.17f, 45f, 134f); break;
                 }
-			badStarDisplay.initialize(new Vector3((viewPoint.x - 0.5f) * 70f, (viewPoint.y - 0.5f) * 70f, (float)134));
+			badStarDisplay.initialize(new Vector3((viewPoint.x - 0.5f) * 70f, (viewPoint.y - 0.5f) * 70f, 134f));
 		}
 		if (this.loseTextDisplay != null)
 		{
@@ -250,7 +250,7 @@ public class BlockManager : MonoBehaviour
             hashtable.Add("y", 8);
             hashtable.Add("easeType", "bounce");
             iTween.MoveTo(this.loseTextDisplay, hashtable);
-			this.Invoke("wipeLoseTextDisplay", (float)2);
+			this.Invoke("wipeLoseTextDisplay", 2f);
 		}
 		this.Invoke("hwDisplay", 2f);
 		print("home work killed " + this.killedHomeWork);

@@ -70,8 +70,8 @@ public class InGameBookController : GameScoreBoard
 		targetTransform = bookTransformObject.transform;
 		targetTransform.position = transform.position;
 		targetTransform.rotation = transform.rotation;
-		transform.position = targetTransform.position + new Vector3 ((float)(-10), (float)(-20), (float)(-15));
-		transform.rotation = targetTransform.rotation * Quaternion.AngleAxis ((float)40, new Vector3 ((float)0, (float)1, (float)0)) * Quaternion.AngleAxis ((float)30, new Vector3 ((float)1, (float)0, (float)0));
+		transform.position = targetTransform.position + new Vector3 (-10f, -20f, -15f);
+		transform.rotation = targetTransform.rotation * Quaternion.AngleAxis (40f, new Vector3 (0f, 1f, 0f)) * Quaternion.AngleAxis (30f, new Vector3 (1f, 0f, 0f));
 	}
 
 	public override void  setShotsTaken (int shots, int best, bool success)
@@ -177,7 +177,7 @@ public class InGameBookController : GameScoreBoard
 			handSprite.active = false;
 		}
 		Hashtable slideArgs = new Hashtable ();
-		slideArgs.Add ("position", sliderHide.transform.position - new Vector3 ((float)0, (float)10, (float)0));
+		slideArgs.Add ("position", sliderHide.transform.position - new Vector3 (0f, 10f, 0f));
 		slideArgs.Add ("time", 0.3f);
 		iTween.MoveTo (sliderHide, slideArgs);
 		Hashtable moveArgs = new Hashtable ();
