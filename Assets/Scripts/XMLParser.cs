@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Runtime.CompilerServices;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [Serializable]
@@ -18,7 +17,7 @@ public class XMLParser
 		list.Push(libAttributes);
 		aXMLString = this.RemoveSystemTag(aXMLString);
 		adAttributes = this.GetElementAttributes(aXMLString, "ad");
-		while (!RuntimeServices.EqualityOperator(adAttributes, null))
+		while (adAttributes != null)
 		{
 			list.Push(adAttributes);
 			aXMLString = this.RemoveBodyTag(aXMLString);
