@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 public enum GamePlayState
 {
@@ -262,7 +261,7 @@ public class MonsterBlocks : MonoBehaviour
 		{
 			touches = this.mainRayCastManager.updateTouch(touches);
 		}
-		if (canShoot && Extensions.get_length(touches) > 0)
+		if (canShoot && touches.Length > 0)
 		{
 			this.peaShooter.updateShooter(touches);
 		}

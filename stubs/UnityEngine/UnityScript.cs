@@ -1,6 +1,5 @@
 // Stand-in for Unity's UnityScript runtime library (UnityScript.Lang.dll): UnityScript's growing
-// Array and the Extensions.get_length that compiled UnityScript calls for `.length` on built-in
-// arrays. Not UnityScript's code; written from the game's callers.
+// Array. Not UnityScript's code; written from the game's callers.
 using System;
 using System.Collections;
 
@@ -44,14 +43,6 @@ namespace UnityScript.Lang
         public IEnumerator GetEnumerator()
         {
             return items.GetEnumerator();
-        }
-    }
-
-    public static class Extensions
-    {
-        public static int get_length(System.Array a)
-        {
-            return a.Length;
         }
     }
 }
