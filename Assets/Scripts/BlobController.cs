@@ -11,7 +11,7 @@ public class BlobController : MonoBehaviour
     private List<GameObject> ballList;
     private List<string> groups = new List<string>();
     private bool found;
-    private String done;
+    private String edgeKey;
     private HingeJoint aJoint;
     private GameObject go;
     private ConstantForce[] constantForces;
@@ -72,45 +72,45 @@ public class BlobController : MonoBehaviour
             var cornerB = tri[i+1];
             var cornerC = tri[i+2];
 
-            done = ""+cornerA+"_"+cornerB;
+            edgeKey = ""+cornerA+"_"+cornerB;
 
             foreach(string group in groups)
             {
-                if(group == done || group == ""+cornerB+"_"+cornerA)
+                if(group == edgeKey || group == ""+cornerB+"_"+cornerA)
                     found = true;
             }
             if(!found)
             {
                 connectBodys(ballList[cornerA], ballList[cornerB]);
-                groups.Add(done);
+                groups.Add(edgeKey);
             }
             
             found = false;
-            done = ""+cornerB+"_"+cornerC;
+            edgeKey = ""+cornerB+"_"+cornerC;
 
             foreach(string group in groups)
             {
-                if(group == done || group == ""+cornerC+"_"+cornerB)
+                if(group == edgeKey || group == ""+cornerC+"_"+cornerB)
                     found = true;
             }
             if(!found)
             {
                 connectBodys(ballList[cornerB], ballList[cornerC]);
-                groups.Add(done);
+                groups.Add(edgeKey);
             }
 
             found = false;
-            done = ""+cornerC+"_"+cornerA;
+            edgeKey = ""+cornerC+"_"+cornerA;
 
             foreach(string group in groups)
             {
-                if(group == done || group == ""+cornerA+"_"+cornerC)
+                if(group == edgeKey || group == ""+cornerA+"_"+cornerC)
                     found = true;
             }
             if(!found)
             {
                 connectBodys(ballList[cornerC], ballList[cornerA]);
-                groups.Add(done);
+                groups.Add(edgeKey);
             }
             found = false;
         }

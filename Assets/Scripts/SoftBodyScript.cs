@@ -13,7 +13,7 @@ public class SoftBodyScript : MonoBehaviour
 	private UnityScript.Lang.Array ballList;
 	private UnityScript.Lang.Array groups = new UnityScript.Lang.Array();
 	private bool found;
-	private string done;
+	private string edgeKey;
 	private HingeJoint aJoint;
 	private GameObject go;
 	private int links;
@@ -70,11 +70,11 @@ public class SoftBodyScript : MonoBehaviour
 			int d = tris[v + 1];
 			int e = tris[v + 2];
 
-			done = "" + c + "_" + d;
+			edgeKey = "" + c + "_" + d;
 
 			foreach (object existsGroup in groups)
 			{
-				if (object.Equals(existsGroup, done) || object.Equals(existsGroup, "" + d + "_" + c))
+				if (object.Equals(existsGroup, edgeKey) || object.Equals(existsGroup, "" + d + "_" + c))
 				{
 					found = true;
 				}
@@ -82,15 +82,15 @@ public class SoftBodyScript : MonoBehaviour
 			if (!found)
 			{
 				connectBodys(ballList[c] as GameObject, ballList[d] as GameObject);
-				groups.Add(done);
+				groups.Add(edgeKey);
 			}
 			found = false;
 
-			done = "" + d + "_" + e;
+			edgeKey = "" + d + "_" + e;
 
 			foreach (object existsGroup2 in groups)
 			{
-				if (object.Equals(existsGroup2, done) || object.Equals(existsGroup2, "" + e + "_" + d))
+				if (object.Equals(existsGroup2, edgeKey) || object.Equals(existsGroup2, "" + e + "_" + d))
 				{
 					found = true;
 				}
@@ -98,16 +98,16 @@ public class SoftBodyScript : MonoBehaviour
 			if (!found)
 			{
 				connectBodys(ballList[d] as GameObject, ballList[e] as GameObject);
-				groups.Add(done);
+				groups.Add(edgeKey);
 			}
 			found = false;
 
 
-			done = "" + e + "_" + c;
+			edgeKey = "" + e + "_" + c;
 
 			foreach (object existsGroup3 in groups)
 			{
-				if (object.Equals(existsGroup3, done) || object.Equals(existsGroup3, "" + c + "_" + e))
+				if (object.Equals(existsGroup3, edgeKey) || object.Equals(existsGroup3, "" + c + "_" + e))
 				{
 					found = true;
 				}
@@ -115,7 +115,7 @@ public class SoftBodyScript : MonoBehaviour
 			if (!found)
 			{
 				connectBodys(ballList[e] as GameObject, ballList[c] as GameObject);
-				groups.Add(done);
+				groups.Add(edgeKey);
 			}
 			found = false;
 		}
