@@ -39,13 +39,13 @@ using UnityEngine;
 			{
 				if (UnityEngine.GameObject.Find("AchievmentDisplay") == null)
 				{
-					GameObject baseObje = new GameObject("AchievmentDisplay");
-					defaultHandler = (AchievementHandler)baseObje.AddComponent(typeof(AchievementHandler));
+					GameObject baseObject = new GameObject("AchievmentDisplay");
+					defaultHandler = (AchievementHandler)baseObject.AddComponent(typeof(AchievementHandler));
 				}
 				else
 				{
-					GameObject baseObje = (UnityEngine.GameObject.Find("AchievmentDisplay"));
-					defaultHandler = (AchievementHandler)baseObje.GetComponent(typeof(AchievementHandler));
+					GameObject baseObject = (UnityEngine.GameObject.Find("AchievmentDisplay"));
+					defaultHandler = (AchievementHandler)baseObject.GetComponent(typeof(AchievementHandler));
 				}
 				gamePlayType = defaultHandler.forceType;
 			}

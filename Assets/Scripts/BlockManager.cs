@@ -316,30 +316,29 @@ public class BlockManager : MonoBehaviour
 				}
 			}
 			float zoneCompletionStatus = this.scoreData.getZoneCompletionStatus(this.currentZone);
-			int zone = this.currentZone;
-			if (zone == 1)
+			if (this.currentZone == 1)
 			{
 				AchievementHandler.ReportAchievement(GCACHIEVEMENTS.COMPLETE_ZONE_1, zoneCompletionStatus);
 			}
 			else
 			{
-				if (zone == 2)
+				if (this.currentZone == 2)
 				{
 					AchievementHandler.ReportAchievement(GCACHIEVEMENTS.COMPLETE_ZONE_2, zoneCompletionStatus);
 				}
 				else
 				{
-					if (zone == 3)
+					if (this.currentZone == 3)
 					{
 						AchievementHandler.ReportAchievement(GCACHIEVEMENTS.COMPLETE_ZONE_3, zoneCompletionStatus);
 					}
 					else
 					{
-						if (zone == 4)
+						if (this.currentZone == 4)
 						{
 							AchievementHandler.ReportAchievement(GCACHIEVEMENTS.COMPLETE_ZONE_4, zoneCompletionStatus);
 						}
-						else if (zone == 10)
+						else if (this.currentZone == 10)
 						{
 							AchievementHandler.ReportAchievement(GCACHIEVEMENTS.COMPLETE_ZONE_1, zoneCompletionStatus);
 						}
@@ -347,30 +346,29 @@ public class BlockManager : MonoBehaviour
 				}
 			}
 			zoneCompletionStatus = this.scoreData.getZoneCompletionStatusStars(this.currentZone);
-			zone = this.currentZone;
-			if (zone == 1)
+			if (this.currentZone == 1)
 			{
 				AchievementHandler.ReportAchievement(GCACHIEVEMENTS.COMPLETE_ZONE_1_FULL, zoneCompletionStatus);
 			}
 			else
 			{
-				if (zone == 2)
+				if (this.currentZone == 2)
 				{
 					AchievementHandler.ReportAchievement(GCACHIEVEMENTS.COMPLETE_ZONE_2_FULL, zoneCompletionStatus);
 				}
 				else
 				{
-					if (zone == 3)
+					if (this.currentZone == 3)
 					{
 						AchievementHandler.ReportAchievement(GCACHIEVEMENTS.COMPLETE_ZONE_3_FULL, zoneCompletionStatus);
 					}
 					else
 					{
-						if (zone == 4)
+						if (this.currentZone == 4)
 						{
 							AchievementHandler.ReportAchievement(GCACHIEVEMENTS.COMPLETE_ZONE_4_FULL, zoneCompletionStatus);
 						}
-						else if (zone == 10)
+						else if (this.currentZone == 10)
 						{
 							AchievementHandler.ReportAchievement(GCACHIEVEMENTS.COMPLETE_ZONE_1_FULL, zoneCompletionStatus);
 						}

@@ -67,12 +67,12 @@ public class HashArray
 		}
 	}
 
-	public virtual void RemoveAt(int r)
+	public virtual void RemoveAt(int index)
 	{
-		data.Remove("id_" + r);
+		data.Remove("id_" + index);
 		for (int i = 0; i < length; i++)
 		{
-			if (i > r)
+			if (i > index)
 			{
 				string oldKey = "id_" + i;
 				string newKey = "id_" + (i - 1);

@@ -255,9 +255,9 @@ public class LevelSelectBlock : BlockBase
 	public virtual void loadMyLevel (){
 		PlayerPrefs.SetString ( "nextLevel" , nextLevelScene );
 		PlayerPrefs.SetString ( "gamePlayDefinition" , levelDefinition );
-		GameObject _SceneHopper = GameObject.Find ( "SceneHopper" );
-		if ( _SceneHopper != null ) {
-			_SceneHopper.SendMessage ( "QueueNextScene" , levelScene );
+		GameObject sceneHopper = GameObject.Find ( "SceneHopper" );
+		if ( sceneHopper != null ) {
+			sceneHopper.SendMessage ( "QueueNextScene" , levelScene );
 		} else {
 			Application.LoadLevel ( levelScene );
 		}

@@ -137,7 +137,7 @@ public class ThumbSlider : InteractiveGameObject
 		newX = (newX>slideItemDist*.3f)?slideItemDist*.3f:newX;
 		newX = (newX<(-slideItemMax*slideItemDist-slideItemDist*.3f))?((-slideItemMax)*slideItemDist-slideItemDist*.3f):newX;
 		
-		rotationTarget.position = rotationTarget.position = new Vector3(newX,rotationTarget.position.y,rotationTarget.position.z);
+		rotationTarget.position = new Vector3(newX,rotationTarget.position.y,rotationTarget.position.z);
 
 		dragX = io.evt.position.x;
 	}
