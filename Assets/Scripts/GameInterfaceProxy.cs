@@ -28,7 +28,7 @@ using UnityEngine;
 			Debug.Log("start interface load");
 			GameObject interfaceObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(prefName));
 			interfaceObject.transform.parent = transform;
-			NotificationCenter.DefaultCenter().PostNotification((UnityEngine.Object)gameObject, "OnResourceLoaded", "interface");
+			NotificationCenter.DefaultCenter().PostNotification(gameObject, "OnResourceLoaded", "interface");
 		}
 
 		public virtual void Main()
